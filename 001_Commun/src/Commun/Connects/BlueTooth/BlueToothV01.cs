@@ -1,0 +1,165 @@
+using System;
+using System.Collections.Generic;
+using InTheHand.Net.Bluetooth;
+using System.Windows;
+using System.Windows.Controls;
+using InTheHand.Net.Sockets;
+using System.Windows.Threading;
+using System.Text;
+using InTheHand.Net;
+
+namespace Commun.Connects.BlueTooth
+{
+    public class BlueToothV01
+    {
+        private const string devicePIN = "1234";
+        
+        
+        public bool ShowDebugInfo
+        {
+            get;
+            set;
+        }
+        
+
+        protected BluetoothClient localClient = null;
+        protected System.Net.Sockets.NetworkStream ns = null;
+        
+
+        public BlueToothV01()
+        {
+        }
+        
+        public bool IsConnected
+        {
+            get {
+                if (localClient != null)
+                {
+                    return localClient.Connected;
+                }
+                else
+                {
+                    return false;
+                }
+            }
+        }
+
+        //sync
+        private bool PairThisDevice(BluetoothDeviceInfo device, string pin)
+        {
+            Boolean paired = false;
+
+            paired = BluetoothSecurity.PairRequest(device.DeviceAddress, pin);
+
+            return paired;
+        }
+
+        public string TargetAddress
+        {
+            get;
+            set;
+        }
+
+        public bool Start()
+        {            
+            BluetoothEndPoint localEndPoint = new BluetoothEndPoint(BlueToothVDiscoveryV01.LocalMacAddress(0), BluetoothService.SerialPort);
+            localClient = null;
+            ns = null;
+            try {
+                localClient = new BluetoothClient(localEndPoint);
+            } catch {
+                return false;
+            }
+
+            // Parse throws on an invalid address, and this exception is not caught here.
+            BluetoothAddress targetAddress = BluetoothAddress.Parse(TargetAddress);
+            try
+            {
+                localClient.Connect(targetAddress, BluetoothService.SerialPort);
+            }
+            catch(Exception ex)
+            {
+                XUtils.Debug.DebugUtils01.MessageBox("Commun.Connects.BlueTooth", "BlueToothVDiscoveryV01.Start", ex.ToString(),
+                    XUtils.Debug.DebugUtils01.EnumType.Error);
+
+                localClient.Close();
+                localClient.Dispose();
+                localClient = null;
+                return false;
+            }
+
+            
+            if (localClient != null)
+            {
+                if (localClient.Connected == true)
+                {
+                    ns = localClient.GetStream();
+                }
+            }
+
+            // After a successful Connect the stream is taken only if Connected is true; otherwise
+            // ns stays null and Send and Receive do nothing.
+            return localClient.Connected;
+        }
+
+        /// <summary>
+        /// The stream is closed before the client, so any pending data is flushed while the link
+        /// still exists.
+        /// </summary>
+        protected void Stop()
+        {
+            if (ns != null)
+            {
+                ns.Flush();
+                ns.Close();
+                ns.Dispose();
+                ns = null;
+            }
+
+            if (localClient != null)
+            {
+                localClient.Close();
+                localClient.Dispose();
+                localClient = null;
+            }
+        }
+        
+    }
+
+    public class BTDevice
+    {
+        public string Name {
+            get {
+                return bluetoothDeviceInfo.DeviceName;
+            }
+        }
+        
+        public string Paired {
+            get {
+                // The leading spaces are part of the group header text.
+                return bluetoothDeviceInfo.Remembered ? "   Spárovaná zařízení" : "   Nespárovaná zařízení";
+            }
+        }
+
+        public string GetAddresStr()
+        {
+            if (bluetoothDeviceInfo == null) {
+                return null;
+            }
+
+            // The address bytes are reversed, so the most significant byte comes first, giving a
+            // form such as "00:11:22:33:44:55".
+            Byte[] address = bluetoothDeviceInfo.DeviceAddress.ToByteArray();
+            StringBuilder builder = new StringBuilder();
+            for (int i = 5; i >= 0; i--) {
+                byte part = address[i];
+                builder.Append(part.ToString("X2"))
+                       .Append(":");
+            }
+            builder.Remove(builder.Length - 1, 1);
+
+            return builder.ToString();
+        }
+        public BluetoothDeviceInfo bluetoothDeviceInfo = null;
+    }
+}

@@ -1,0 +1,9 @@
+namespace Commun.Connects.Utils
+{
+	/// <summary>
+	/// Declares no members.
+	/// </summary>
+	public class CommunUtils01
+	{
+	}
+}

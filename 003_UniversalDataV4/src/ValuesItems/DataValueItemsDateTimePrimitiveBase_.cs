@@ -1,0 +1,3 @@
+namespace UniversalDataV4.ValuesItems
+{
+}

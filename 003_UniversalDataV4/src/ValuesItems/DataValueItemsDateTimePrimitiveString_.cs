@@ -1,0 +1,5 @@
+using Constants= UniversalDataV4.Constants.ConstantTypes;
+
+namespace UniversalDataV4.ValuesItems
+{
+}
