@@ -2,7 +2,6 @@ using Commun.Protocols.Base;
 using System;
 using System.IO.Ports;
 using System.Text;
-using WpfGlobalDeskTop.Commands;
 using XUtils.DirsAndFiles;
 using static System.Environment;
 

@@ -1,4 +1,4 @@
-using XUtils.DirsAndFiles.SpecialDirs;
+using static XUtils.DirsAndFiles.SpecialDirs;
 
 namespace Sensors
 {

@@ -32,6 +32,10 @@ namespace UniversalDataV4.Node
             Value = 0x100,
 
             All = 0x1FF,
+
+            // Levels for MinLevel that no node has: the viewer never stops drilling at them
+            ReadSys = 0x200,
+            ReadData = 0x400,
         }
 
         [Flags]
@@ -39,7 +43,12 @@ namespace UniversalDataV4.Node
         {
             None = 0x00,
             WithoutNode = 0x01,
-            WithSubItems = 0x2
+            WithSubItems = 0x2,
+
+            Normal = None,
+            NotReuniteChild = WithoutNode,
+            NotCreateDir = 0x04,
+            ExisitngChildOrNew = 0x08
         }
 
         /// <summary>

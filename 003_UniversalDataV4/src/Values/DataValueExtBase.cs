@@ -246,7 +246,7 @@ namespace UniversalDataV4.Values
       target.descIdent = descIdent;
       if (IsComments)
       {
-        comments.CopyTo(target.comments);
+        comments.CopyTo(target.Comments);
       }
     }
     #endregion CopyTo

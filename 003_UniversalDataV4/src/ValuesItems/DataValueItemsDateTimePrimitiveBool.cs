@@ -1,15 +1,11 @@
 using System.Collections.Generic;
-using Constants= UniversalDataV4.Constants.ConstantTypes;
 using System.Xml.Serialization;
 using UniversalDataV4.Convert;
-using Utilities= UniversalDataV4.ValuesOthers.DataValueUtilities;
 using DataValue= UniversalDataV4.Values.DataValueBase;
-using DataValue1= UniversalDataV4.Values.DataValue1;
-using DataValue2= UniversalDataV4.Values.DataValue2;
-using DataValueItems= UniversalDataV4.Values.DataValueItems;
 
 namespace UniversalDataV4.ValuesItems
 {
+	using Constants= UniversalDataV4.Constants.ConstantTypes;
 	/// <summary>
 	/// List of timestamped flags, with element type code Bol.
 	/// </summary>

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
-using Constants= UniversalDataV4.Constants.ConstantTypes;
 
 namespace UniversalDataV4.ValuesItems
 {
+	using Constants= UniversalDataV4.Constants.ConstantTypes;
 	/// <summary>
 	/// List of timestamped strings, with element type code Str; given items are appended in order.
 	/// </summary>

@@ -1,16 +1,12 @@
 using System.Collections.Generic;
-using Constants= UniversalDataV4.Constants.ConstantTypes;
 using System.Xml.Serialization;
 using UniversalDataV4.Convert;
-using Utilities= UniversalDataV4.ValuesOthers.DataValueUtilities;
 using DataValue= UniversalDataV4.Values.DataValueBase;
-using DataValue1= UniversalDataV4.Values.DataValue1;
-using DataValue2= UniversalDataV4.Values.DataValue2;
-using DataValueItems= UniversalDataV4.Values.DataValueItems;
 using UniversalDataV4.Values;
 
 namespace UniversalDataV4.ValuesItems
 {
+	using Constants= UniversalDataV4.Constants.ConstantTypes;
 	/// <summary>
 	/// Root for lists of timestamped values; the list flag is combined into the type code with a
 	/// bitwise OR, so the element type passed in must be a separate flag.

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
-using Constants= UniversalDataV4.Constants.ConstantTypes;
 
 namespace UniversalDataV4.ValuesItems
 {
+	using Constants= UniversalDataV4.Constants.ConstantTypes;
 	/// <summary>
 	/// List of timestamped 16-bit integers, with element type code I16; given items are appended in
 	/// order.

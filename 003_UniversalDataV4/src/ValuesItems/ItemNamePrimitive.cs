@@ -1,7 +1,7 @@
 using System;
 using System.Xml.Serialization;
 
-using UniversalDataV4.Constants.ConstantTypes;
+using static UniversalDataV4.Constants.ConstantTypes;
 using UniversalDataV4.Convert;
 using UniversalDataV4.Exceptions;
 using UniversalDataV4.Values;

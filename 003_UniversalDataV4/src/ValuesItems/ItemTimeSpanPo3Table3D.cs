@@ -2,7 +2,6 @@ using System;
 using System.Xml.Serialization;
 using UniversalDataV4.Constants;
 using UniversalDataV4.Convert;
-using UniversalDataV4.Helpers;
 
 namespace UniversalDataV4.ValuesItems
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using UniversalDataV4.Constants;
 using UniversalDataV4.Convert;
 using UniversalDataV4.Exceptions;
-using UniversalDataV4.Sdtreem;
 using UniversalDataV4.Values;
 
 

@@ -2,7 +2,6 @@ using System;
 using System.Xml.Serialization;
 using UniversalDataV4.Convert;
 using UniversalDataV4.Values;
-using UniversalDataV4.DatesTimes;
 
 namespace UniversalDataV4.ValuesOthers
 {

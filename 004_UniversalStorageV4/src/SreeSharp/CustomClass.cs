@@ -62,7 +62,7 @@ namespace SreeSharp
     /// <summary> 
     /// This property contains the value for this property 
     /// </summary> 
-    public object Value
+    public override object Value
     {
       set
       {

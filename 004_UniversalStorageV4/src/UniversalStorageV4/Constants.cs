@@ -51,7 +51,7 @@ namespace UniversalStorageV4
     }
 
     /// <summary>
-    /// Byte-backed. SetupGlobal defaults to Version3.
+    /// Byte-backed. SetupGlobal defaults to Version4, the only version with a store here.
     /// </summary>
     public enum EnumStorageVersion : byte
     {

@@ -19,7 +19,7 @@ namespace UniversalStorageV4
     public string databaseBackUpDir = String.Empty;
 
     [XmlElement("StorageVersion")]
-    public Constants.EnumStorageVersion version = Constants.EnumStorageVersion.Version3;
+    public Constants.EnumStorageVersion version = Constants.EnumStorageVersion.Version4;
 
     /// <summary>
     /// The colour is stored by name. The default matches the LightGreen that ViewerDetails starts

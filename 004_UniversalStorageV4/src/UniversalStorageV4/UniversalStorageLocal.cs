@@ -5,7 +5,6 @@ using UniversalDataV4.Constants;
 using UniversalDataV4.ValuesInfos;
 using UniversalDataV4.Values;
 using UniversalXmlV4;
-using UniversalXmlV4.Macroses;
 using System.Reflection;
 using System.IO;
 using UniversalStorageV4.Main;

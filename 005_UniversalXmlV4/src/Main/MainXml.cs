@@ -170,7 +170,7 @@ namespace UniversalXmlV4.Main
 
             if (all)
             {
-              UniversalDataV4.Relations.Relation[] relations = Relations.FromXml(directory);
+              UniversalDataV4.Relations.Relation[] relations = Relation.Relations.FromXml(directory);
               if (relations != null && relations.Length != 0)
               {
                 dataValueInfoHighBase.Relations.All = relations;
@@ -349,6 +349,8 @@ namespace UniversalXmlV4.Main
       this.stopRequest = false;
 
       this.ValueToXml(directory, fileName, dataValueBase, false);
+      // Back to Store, so that children added later through ValueToXml are written whole.
+      this.storeType = MainXml.EnumStoreType.Store;
 
       if (this.delegateEventProgress != null)
       {
@@ -364,6 +366,7 @@ namespace UniversalXmlV4.Main
 
       // 65535 means "no number": the value is written in place as "Value.xml".
       this.ValueToXml(directory, 65535, dataValueBase, false);
+      this.storeType = MainXml.EnumStoreType.Store;
 
       if (this.delegateEventProgress != null)
       {
@@ -378,6 +381,7 @@ namespace UniversalXmlV4.Main
       this.stopRequest = false;
 
       this.ValuesToXml(directory, string.Empty, dataValueBases);
+      this.storeType = MainXml.EnumStoreType.Store;
 
       if (this.delegateEventProgress != null)
       {
@@ -605,7 +609,7 @@ namespace UniversalXmlV4.Main
 
         if (dataValueInfoHighBase.IsRelations)
         {
-          Relations.ToXml(directory, dataValueInfoHighBase.Relations);
+          Relation.Relations.ToXml(directory, dataValueInfoHighBase.Relations);
         }
 
         // Items go to the "Items" sub-folder, numbered from zero by position.

@@ -113,7 +113,7 @@ namespace UniversalXmlV4.Node
         {
           // Loaded on first access, so nodes made with loadNow false cost nothing until they are
           // read.
-          dataValue = iDataStore.Load(dirName, false);
+          dataValue = iDataStore.Load(dirName, fileName, false);
         }
         return dataValue;
       }
@@ -184,6 +184,14 @@ namespace UniversalXmlV4.Node
       }
     }
 
+    /// <summary>
+    /// The number is the child's position, as GetChildren lists them.
+    /// </summary>
+    public override DataNodeBase GetChild(UInt16 number)
+    {
+      return GetChildren()[number];
+    }
+
     public override DataNodeBase AddChild(DataValueExtBase dataValueChild, UInt16 index = 0)
     {
       if((dataValue != null) && (dataValue.DataType != DataValueInfoItem.EnumDataValueInfoItemType.DirNode))
@@ -217,17 +225,7 @@ namespace UniversalXmlV4.Node
 
     public override void RemoveChild(DataNodeBase dataValueChild)
     {
-      // The child must be a DataNodeXmlBase; folder nodes are deleted with all their contents.
-      DataNodeXmlBase dataNodeXmlBase = (DataNodeXmlBase)dataValueChild;
-      if(string.IsNullOrEmpty(dataNodeXmlBase.FileName))
-      {
-        Directory.Delete(((DataNodeXmlBase)dataValueChild).DirName, true);
-      }
-      else
-      {
-        // FileName carries no extension, so the file removed is the one with exactly that name.
-        File.Delete(Path.Combine(dataNodeXmlBase.DirName, dataNodeXmlBase.FileName));
-      }
+      dataValueChild.Delete();
     }
 
     public override void Save()
@@ -236,14 +234,22 @@ namespace UniversalXmlV4.Node
       {
         Directory.CreateDirectory(dirName);
       }
-      iDataStore.Save(dirName, dataValue);
+      // A file node is saved under its own number; a folder node as its folder's "Value.xml".
+      if(IsFolderNode)
+      {
+        iDataStore.Save(dirName, dataValue);
+      }
+      else
+      {
+        iDataStore.Save(dirName, dataValue, UInt16.Parse(fileName.Substring(1)));
+      }
     }
 
     public override void Load()
     {
       if(!Directory.Exists(dirName))
         return;
-      dataValue = iDataStore.Load(dirName, true);
+      dataValue = iDataStore.Load(dirName, fileName, true);
     }
 
     public override void Update()
@@ -255,8 +261,19 @@ namespace UniversalXmlV4.Node
 
     public override void Delete()
     {
-      // Removes the whole folder and everything below it.
-      Directory.Delete(dirName, true);
+      // A folder node goes with everything below it; a file node with its ".xml", ".dat" and
+      // ".cmt" files.
+      if(IsFolderNode)
+      {
+        Directory.Delete(dirName, true);
+      }
+      else
+      {
+        foreach(string file in Directory.GetFiles(dirName, fileName + ".*"))
+        {
+          File.Delete(file);
+        }
+      }
     }
 
     #endregion

@@ -24,6 +24,15 @@ namespace UniversalXmlV4.Node
       get { return fileName; }
     }
 
+    /// <summary>
+    /// A folder node's own value is its folder's "Value.xml"; a file node is "V0000012.xml" in its
+    /// parent's Items folder.
+    /// </summary>
+    protected bool IsFolderNode
+    {
+      get { return string.IsNullOrEmpty(fileName) || fileName == "Value"; }
+    }
+
     #region Info
 
     public override string Info
@@ -115,9 +124,9 @@ namespace UniversalXmlV4.Node
       {
         createNewDirectory = false;
       }
-      // Index 0 means append as max+1; any other index writes that number and the counts are then
-      // read again from disk.
-      string tempFile = iDataStore.ValueToXml(directory, index == 0 ? (UInt16)(chidrenNumberMax + 1) : index, dataValueChild, createNewDirectory);
+      // Index 0 means append as max+1, the first child being 0 as in a recursive save; any other
+      // index writes that number and the counts are then read again from disk.
+      string tempFile = iDataStore.ValueToXml(directory, index == 0 ? (UInt16)(chidrenCount == 0 ? 0 : chidrenNumberMax + 1) : index, dataValueChild, createNewDirectory);
       if(index == 0)
       {
         chidrenNumberMax++;
@@ -145,9 +154,9 @@ namespace UniversalXmlV4.Node
     protected DataNodeBase CreateChildEmpty()
     {
       ChildrenCount();
-      // Reserves number max+1 for a new folder without loading it; the number is not taken until
-      // something is stored there.
-      string directory = ((MainXml)iDataStore).GetChildDirectory(dirName, chidrenNumberMax + 1);
+      // Reserves number max+1 (0 for the first) for a new folder without loading it; the number is
+      // not taken until something is stored there.
+      string directory = ((MainXml)iDataStore).GetChildDirectory(dirName, chidrenCount == 0 ? 0 : chidrenNumberMax + 1);
       DataNodeXml dataNodeXml = new DataNodeXml(directory, false);
       return dataNodeXml;
     }

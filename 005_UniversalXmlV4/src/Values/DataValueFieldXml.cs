@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Windows;
 using System.Xml;
 using System.Xml.Serialization;
@@ -60,6 +61,44 @@ namespace UniversalXmlV4.Values
                     break;
                 default:
                     break;
+            }
+        }
+
+        /// <summary>
+        /// The elements go one after another, in binary form, to fileName plus ".dat".
+        /// </summary>
+        public static void ToBin(string directory, string fileName, DataValueFieldBase dataValueFieldBase)
+        {
+            using (BinaryWriter bw = new BinaryWriter(File.Create(Path.Combine(directory, fileName + "." + Constants.fileDataExtension))))
+            {
+                for (int i = 0; i < dataValueFieldBase.ValueCount; i++)
+                {
+                    switch (dataValueFieldBase)
+                    {
+                        case DataValueFieldBool field: bw.Write(field.Values[i]); break;
+                        case DataValueFieldByte field: bw.Write(field.Values[i]); break;
+                        case DataValueFieldInt32 field: bw.Write(field.Values[i]); break;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// FromXml has already sized the field from ValCount; the ".dat" file fills it.
+        /// </summary>
+        public static void FromBin(string directory, string fileName, DataValueFieldBase dataValueFieldBase)
+        {
+            using (BinaryReader br = new BinaryReader(File.OpenRead(Path.Combine(directory, fileName + "." + Constants.fileDataExtension))))
+            {
+                for (int i = 0; i < dataValueFieldBase.ValueCount; i++)
+                {
+                    switch (dataValueFieldBase)
+                    {
+                        case DataValueFieldBool field: field.Values[i] = br.ReadBoolean(); break;
+                        case DataValueFieldByte field: field.Values[i] = br.ReadByte(); break;
+                        case DataValueFieldInt32 field: field.Values[i] = br.ReadInt32(); break;
+                    }
+                }
             }
         }
     }

@@ -7,7 +7,7 @@ using UniversalDataV4.Values;
 
 namespace UniversalXmlV4.Values
 {
-  using Constants = UniversalValuesV4.Constants.Constants;
+  using Constants = UniversalXmlV4.Constants;
 
   /// <summary>
   /// Writes a list as a "VS" element with one child per value; the child tag is the value type

@@ -6,7 +6,7 @@ using UniversalDataV4.Values;
 
 namespace UniversalXmlV4.Values
 {
-  using Constants = UniversalValuesV4.Constants.Constants;
+  using Constants = UniversalXmlV4.Constants;
 
   internal partial class DataValueMatrixXml
   {

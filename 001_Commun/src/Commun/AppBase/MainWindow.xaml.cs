@@ -15,7 +15,6 @@ using Commun.Protocols.Base;
 using Commun.Protocols.TextTypeA;
 using XUtils.DialogsSimple;
 using XUtils.Setup;
-using XUtils.Setup.Dialogs.Position;
 
 
 
@@ -325,7 +324,8 @@ namespace Commun.AppBase
 		{
 			Started,
 			Connected,
-			Library
+			Library,
+			Debug
 		}
 	}
 }

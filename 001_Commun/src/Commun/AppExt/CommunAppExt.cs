@@ -9,7 +9,6 @@ using Commun.AppBase;
 using Commun.Protocols.Base;
 using Commun.Protocols.TextTypeA;
 using Commun.Connects.Base;
-using Commun.Connects.Serial;
 using Commun.Global;
 
 
@@ -19,8 +18,9 @@ namespace Commun.AppExt
     {
         public enum EnumCommunType { None, OnlyOneSensorNoAddress, ManySensorsWithAdresses }
 
-        public enum EnumSendEndRecvStatus { None, OK, TimeOut, Error }
-        public enum EnumRecv { Default, NoIdentCheck, NoWaitToAnswer }
+        public enum EnumSendEndRecvStatus { None, OK, TimeOut, Error, EndRecvOk = OK }
+        // ReceiveWait and AllParts wait for the '$' answer; a packet sent with IdentMax 0 carries no ident to check.
+        public enum EnumRecv { Default, NoIdentCheck, NoWaitToAnswer, ReceiveWait = NoIdentCheck, AllParts = NoIdentCheck }
     }
 
     /// <summary>
@@ -44,6 +44,7 @@ namespace Commun.AppExt
         public static bool DebugOutput { get; set; }
 
         public static ProtocolTextTypeAMain Commun { get { return commun; } }
+        public static ProtocolTextTypeAMain comPortWork { get { return commun; } }
 
         static CommunAppExt()
         {
@@ -96,7 +97,7 @@ namespace Commun.AppExt
         public static int ReceiveTimeOut { get; set; }
 
         public static CommunAppExtConsts.EnumSendEndRecvStatus SendAndReceive( Commun.Protocols.TextTypeA.PaketToSend paketToSendInt,    // paket to send
-                                                                               out Commun.Protocols.TextTypeA.PaketToReceive pktToRcv,	// received paket function result
+                                                                               ref Commun.Protocols.TextTypeA.PaketToReceive pktToRcv,	// received paket function result
                                                                                CommunAppExtConsts.EnumRecv extRecvFlags = CommunAppExtConsts.EnumRecv.Default )
         {
             // Cleared before sending so an earlier answer is not taken for this one.

@@ -11,7 +11,6 @@ using System.Windows.Threading;
 using UniversalDataV4.ValuesItems;
 using XUtils.DialogsSimple;
 using XUtils.Debug;
-using XUtils.FileUtils;
 using XUtils.Graph;
 using XUtils.Setup;
 using XUtils.Time;
@@ -107,10 +106,9 @@ namespace Sensors.AppExt
             if (AppMainWindow != null)
                 AppMainWindow.Title = dataNumber.ToString();
 
-            if (measureYes == false) return;
+            // A MATLAB host has no main window to show the measure time in.
+            if (measureYes == false || AppMainWindow == null) return;
 
-            // AppMainWindow is dereferenced here without a null check, so a measurement must not
-            // run without a main window.
             AppMainWindow.tbMeasureInfo.Text = TimeUtil01.TimeToStringHourMinSec(DateTime.Now - timeMeasureStart) + 
                                       " [" + dataNumber + "]";
         }
@@ -136,8 +134,7 @@ namespace Sensors.AppExt
                 if (AppType == EnumAppType.Matlab)
                     dataToMatlab = new double[iDevice.DataToMatlabCount() + 1];
 
-                // This flag is cleared again when DeviceInit assigns its own appParams right after
-                // this call.
+                // A device chosen in code locks the device list in the setup dialog.
                 AppParams |= EnumAppParams.DeviceSelectDisable;
                 return true;
             }
@@ -155,10 +152,11 @@ namespace Sensors.AppExt
         public static bool DeviceInit(EnumAppType appType, Window owner, string deviceName, EnumAppParams appParams = EnumAppParams.None)
         {
             AppType = appType;
-            CommunAppExt.Owner = owner;
-            DeviceSelect(deviceName);
+            Owner = CommunAppExt.Owner = owner;
+            if (DeviceSelect(deviceName) == false)
+                return false;
             SensorsAppSettings.Setup.Items.DeviceName = deviceName;
-            AppParams = appParams;
+            AppParams |= appParams;
 
             ConfigChanegd();
 
@@ -197,6 +195,7 @@ namespace Sensors.AppExt
             try
             {
                 iDevice.Init(AppMainWindow);
+                iDevice.ConfigChanegd();
                 dataFromDevice = iDevice.GetDataClass();
 
                 isOpen = false;

@@ -1,8 +1,5 @@
 using System;
 using System.Windows;
-using UniversalStorageV4.Main.UData;
-using UniversalStorageV4.Main.UData.Storages;
-using UniversalStorageV4.Storages;
 using UniversalDataV4.ValuesItems;
 using UniversalDataV4.ValuesInfos;
 using UniversalDataV4;
@@ -10,7 +7,6 @@ using UniversalDataV4.Values;
 using UniversalDataV4.Measure;
 using Sensors.Setup;
 using Sensors.Data;
-using XUtils.Math.Convert;
 using Commun.AppExt;
 using Commun.Protocols.TextTypeA;
 using XUtils.Graph;

@@ -2,7 +2,7 @@ using Sensors.AppExt;
 using System.Windows.Controls;
 using XUtils.DialogsSimple;
 using XUtils.Enum;
-using XUtils.Math.Everage;
+using static XUtils.Math.Everage;
 
 namespace Sensors.Setup
 {

@@ -1,6 +1,5 @@
 using System.Xml.Serialization;
-using XUtils.Expanders;
-using XUtils.Math.Everage;
+using static XUtils.Math.Everage;
 
 namespace Sensors.Setup
 {

@@ -297,7 +297,7 @@ namespace UniversalStorage.MatlabV1
                 // A missing name or note becomes an empty string instead of invalidating the whole
                 // result. The time is left at default(DateTime) when the device has no specified
                 // DateTime.
-                try { deviceInfo.name = device.InfoGroups.GetGroupAndItem<DataValuePrimitiveString>(ConstantItems.Device.InfoGroups.Names.Basic, ConstantItems.Device.InfoGroups.BasicItems.Name).ToString(); }
+                try { deviceInfo.name = device.InfoGroups.GetGroupAndItem<DataValuePrimitiveString>(ConstantItems.Device.InfoGroups.Basic, ConstantItems.Device.InfoGroups.BasicItems.Name).Value; }
                 catch { deviceInfo.name = string.Empty; }
 
                 if (device.DateTimeXMLSpecified == true)
@@ -305,7 +305,7 @@ namespace UniversalStorage.MatlabV1
                     deviceInfo.time = device.DateTime;
                 }
 
-                try { deviceInfo.note = device.InfoGroups.GetGroupAndItem<DataValuePrimitiveString>(ConstantItems.Device.InfoGroups.Names.Basic, ConstantItems.Device.InfoGroups.BasicItems.Note).Value; }
+                try { deviceInfo.note = device.InfoGroups.GetGroupAndItem<DataValuePrimitiveString>(ConstantItems.Device.InfoGroups.Basic, ConstantItems.Device.InfoGroups.BasicItems.Note).Value; }
                 catch { deviceInfo.note = string.Empty; }
 
                 return deviceInfo;
@@ -407,7 +407,7 @@ namespace UniversalStorage.MatlabV1
                     try
                     {
                         DataValueInfoDevice device = (DataValueInfoDevice)node.Value;
-                        DataValuePrimitiveString Note = device.InfoGroups.GetGroupAndItem<DataValuePrimitiveString>(ConstantItems.Device.InfoGroups.Names.Basic, ConstantItems.Device.InfoGroups.BasicItems.Note);
+                        DataValuePrimitiveString Note = device.InfoGroups.GetGroupAndItem<DataValuePrimitiveString>(ConstantItems.Device.InfoGroups.Basic, ConstantItems.Device.InfoGroups.BasicItems.Note);
 
                         if (noteIn != null)
                         {
@@ -513,9 +513,8 @@ namespace UniversalStorage.MatlabV1
                     deviceInfo.time = devices[index].DateTime;
                 }
 
-                // The note is read with the patient info group constants, while GetPreDeviceInfo
-                // uses the device constants. A lookup failure gives an empty note.
-                try { deviceInfo.note = devices[index].InfoGroups.GetGroupAndItem<DataValuePrimitiveString>(ConstantItems.Patient.InfoGroups.Basic, ConstantItems.Patient.InfoGroups.BasicItems.Note).Value; }
+                // A lookup failure gives an empty note.
+                try { deviceInfo.note = devices[index].InfoGroups.GetGroupAndItem<DataValuePrimitiveString>(ConstantItems.Device.InfoGroups.Basic, ConstantItems.Device.InfoGroups.BasicItems.Note).Value; }
                 catch { deviceInfo.note = string.Empty; }
 
                 return deviceInfo;

@@ -23,7 +23,7 @@ using UniversalDataV4.NodeMemory;
 using UniversalDataV4.NodeLoadSaveUpdate;
 using UniversalDataV4.ValuesInfos;
 
-using UniversalStorageV4.Constants;
+using static UniversalStorageV4.Constants;
 using UniversalStorageV4.Graphs;
 using UniversalStorageV4.Viewer;
 
@@ -227,7 +227,7 @@ namespace UniversalStorageV4.Main {
             try {
                 StorageDataValueInfo[] pVal = null;
                 ViewerDetails.Owner = Owner;
-                if (ViewerDetails.SelectItems(null, Constants.EnumSelectLevelType.PatientOne, out pVal)) {
+                if (ViewerDetails.SelectItems(null, Constants.EnumSelectLevelType.PatientOne, ref pVal)) {
                     actualPatientStorageInfo = pVal[0];
                     actualPatientDataValue = (DataValueInfoPatient)actualPatientStorageInfo.value.dataValue;
                 }
@@ -242,7 +242,7 @@ namespace UniversalStorageV4.Main {
         public DataValueInfoDevice[] SelectData(string infoText = null, bool multiple = false) {
             StorageDataValueInfo[] selected = null;
             ViewerDetails.Owner = Owner;
-            if (!ViewerDetails.SelectItems(infoText, multiple ? EnumSelectLevelType.DeviceMulti : EnumSelectLevelType.DeviceOne, out selected))
+            if (!ViewerDetails.SelectItems(infoText, multiple ? EnumSelectLevelType.DeviceMany : EnumSelectLevelType.DeviceOne, ref selected))
                 return null;
 
             // The patient is taken from the first selected item only. Every item in a multiple
@@ -354,7 +354,7 @@ namespace UniversalStorageV4.Main {
         public bool LoadWithProgress(string headerText, EnumSelectLevelType levelToSelect, ref StorageDataValueInfo[] storageDataValueInfos) {
             if(String.IsNullOrEmpty(headerText)) headerText = "Nacteni polozky / polozek";
             ViewerDetails.Owner = Owner;
-            if(!ViewerDetails.SelectItems(headerText, levelToSelect, out storageDataValueInfos)) {
+            if(!ViewerDetails.SelectItems(headerText, levelToSelect, ref storageDataValueInfos)) {
                 return false;
             }
             LoadSaveUpdateProgress progress = new LoadSaveUpdateProgress ();
@@ -380,7 +380,7 @@ namespace UniversalStorageV4.Main {
             if (dataNodePatient == null) {
                 StorageDataValueInfo[] pVal = null;
                 ViewerDetails.Owner = Owner;
-                if (!ViewerDetails.SelectItems(headerText, EnumSelectLevelType.PatientOne, out pVal)) {
+                if (!ViewerDetails.SelectItems(headerText, EnumSelectLevelType.PatientOne, ref pVal)) {
                     return false;
                 }
                 dataNodePatient = pVal[0].value.dataNode;
@@ -486,7 +486,7 @@ namespace UniversalStorageV4.Main {
         /// </summary>
         public bool LoadWithProgressDevices(ref DataValueInfoDevice[] dataValueInfoDevices, bool onlyOne, string headerText) {
             StorageDataValueInfo[] storageDataValueInfos = null;
-            if (!LoadWithProgressAny(ref storageDataValueInfos, onlyOne ? EnumSelectLevelType.DeviceOne : EnumSelectLevelType.DeviceMulti, headerText)) {
+            if (!LoadWithProgressAny(ref storageDataValueInfos, onlyOne ? EnumSelectLevelType.DeviceOne : EnumSelectLevelType.DeviceMany, headerText)) {
                 return false;
             }
             else if (storageDataValueInfos == null || storageDataValueInfos.Length == 0) {
@@ -554,7 +554,7 @@ namespace UniversalStorageV4.Main {
             }
             if (String.IsNullOrEmpty(headerText)) headerText = "Export polozky / polozek";
             StorageDataValueInfo[] storageDataValueInfos = null;
-            if (!ViewerDetails.SelectItems(headerText, EnumSelectLevelType.DeviceOne, out storageDataValueInfos)) {
+            if (!ViewerDetails.SelectItems(headerText, EnumSelectLevelType.DeviceOne, ref storageDataValueInfos)) {
                 return false;
             }
             DataNodeBase dataNodeBase = storageDataValueInfos[0].value.dataNode;

@@ -46,7 +46,7 @@ namespace UniversalStorageV4.Viewer
             if (String.IsNullOrWhiteSpace(valueStr)) valueStr = "";   // Nifty way to check for empty/whitespace string at once
 
             // Each row keeps its value object so OK can write the edited text back.
-            myProperties.Add(new CustomProperty(gName, iName, valueStr, false, true) { dataValueExtBase = valueBase });
+            myProperties.Add(new CustomProperty(iName, gName, valueStr, false, true) { dataValueExtBase = valueBase });
           }
         }
       }

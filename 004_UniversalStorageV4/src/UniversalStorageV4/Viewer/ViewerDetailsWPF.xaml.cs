@@ -11,7 +11,7 @@ using System.Windows.Data;
 using System.Windows.Media;
 using UniversalDataV4;
 using UniversalDataV4.Constants;
-using UniversalDataV4.Constants.ConstantItems;
+using static UniversalDataV4.Constants.ConstantItems;
 using UniversalDataV4.Convert;
 using UniversalDataV4.InfGroups;
 using UniversalDataV4.Items;
@@ -498,6 +498,9 @@ namespace UniversalStorageV4.Viewer
                         return;
                     }
 
+                    // The rows go to a list of their own that becomes the ItemsSource; the grid
+                    // takes no direct Items while an ItemsSource is set.
+                    List<object> rows = new List<object>();
                     switch (data.DataType)
                     {
                         case UniversalDataV4.Constants.ConstantTypes.EnumDataValueType.ValueList:
@@ -508,11 +511,11 @@ namespace UniversalStorageV4.Viewer
                             {
                                 if (((DataValueListBase)(object)data).ValueToString(i, out ValueTemp, UniversalDataV4.Convert.DataConvert.EnumStringFormat.ToGui))
                                 {
-                                    dgViewDetails.Items.Add(ValueTemp);
+                                    rows.Add(ValueTemp);
                                 }
                                 else
                                 {
-                                    dgViewDetails.Items.Add("!!! Chybna hodnota !!!");
+                                    rows.Add("!!! Chybna hodnota !!!");
                                 }
                             }
                             break;
@@ -527,7 +530,7 @@ namespace UniversalStorageV4.Viewer
                             for (int i = 0; i < dataValueItemsAnyValueBase.ValueCount; i++)
                                 if (dataValueItemsAnyValueBase.ValueToBase(i, out itemAnyValueBase))
                                 {
-                                    dgViewDetails.Items.Add(itemAnyValueBase);
+                                    rows.Add(itemAnyValueBase);
                                 }
                             break;
 
@@ -537,9 +540,14 @@ namespace UniversalStorageV4.Viewer
                             for (int i = 0; i < dataValueSpan.ValueCount; i++)
                                 if (dataValueSpan.ValueToBase(i, out itemValueBase))
                                 {
-                                    dgViewDetails.Items.Add(itemValueBase);
+                                    rows.Add(itemValueBase);
                                 }
                             break;
+                    }
+                    if (rows.Count > 0)
+                    {
+                        CreateNewColumns(new DataGridTextColumn { Header = " Hodnota ", Width = new DataGridLength(1, DataGridLengthUnitType.Star), Binding = new Binding() });
+                        dgViewDetails.ItemsSource = rows;
                     }
                 }
             }

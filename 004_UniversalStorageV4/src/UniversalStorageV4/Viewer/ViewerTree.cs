@@ -76,7 +76,7 @@ namespace UniversalStorageV4.Viewer
             TreeViewItem viewItem = null;
             if (dataNodeMain != null)
             {
-                viewItem = Viewers.ViewerDataStructure.ValueToTree(
+                viewItem = ViewerDataStructure.ValueToTree(
                     dataNodeMain.Value,
                     new TreeViewMyItem
                     {
@@ -115,7 +115,7 @@ namespace UniversalStorageV4.Viewer
                         var IiIgItemInfoGroup = new TreeViewItem() { Header = infoGroup.ToString(), Tag = infoGroup };
                         treeViewItem.Items.Add(IiIgItemInfoGroup);
                         foreach (DataValueExtBase dataValueExtBase in ((DataValueHighBase)infoGroup).ItemsAllBase)
-                            IiIgItemInfoGroup.Items.Add(Viewers.ViewerDataStructure.ValueToTree(dataValueExtBase, dataValueExtBase));
+                            IiIgItemInfoGroup.Items.Add(ViewerDataStructure.ValueToTree(dataValueExtBase, dataValueExtBase));
                     }
                 }
                 DataNodeBase[] children = treeViewMyItem.dataNodeBase.GetChildren();

@@ -52,6 +52,7 @@ namespace Commun.Connects.Base
                 return false;
             }
 
+            ReceiveType = ConnectsConstants.SetupConnectionType.paketRecvType;
             iCommun.ReceiveType = ReceiveType;
             
             //---------------

@@ -6,8 +6,6 @@ using XUtils.Setup;
 using XUtils.Enum;
 
 
-using XUtils.IO;
-using XUtils.Dialogs;
 
 using Commun.Global;
 

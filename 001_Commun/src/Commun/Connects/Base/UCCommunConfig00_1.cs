@@ -9,7 +9,7 @@ using Commun.Connects.USBFTDI;
 using Commun.Connects.BlueTooth;
 using XUtils.DialogsSimple;
 using XUtils.Enum;
-using ConnectsConstants;
+using static Commun.Connects.Base.ConnectsConstants;
 using XUtils.Setup;
 using Commun.AppExt;
 using System.IO.Ports;
@@ -77,9 +77,8 @@ namespace Commun.Connects.Base
 			switch (setup.connectType)
 			{
 				case ConnectsConstants.ConnectType.COM:
-					// SelectedItem is null when the port was typed into the editable box rather
-					// than picked from the list, so the name saved is null.
-					Connects.SerialPort.CommunSerialPortMain.SetupConnectParams.name = (string)COMPort.SelectedItem;
+					// Text holds the picked item or the name typed into the editable box.
+					Connects.SerialPort.CommunSerialPortMain.SetupConnectParams.name = COMPort.Text;
 					Connects.SerialPort.CommunSerialPortMain.SetupConnectParams.baudRate = Enum02<SerialBaudRate>.FromComboBox(COMPortSpeed);
 					CommunSerialPortMain.SetupSave();
 					break;

@@ -10,7 +10,6 @@ using System.Windows;
 
 using System.Threading;
 using System.Text;
-using XUtils.Threads;
 using System.Globalization;
 
 using Commun.Global;

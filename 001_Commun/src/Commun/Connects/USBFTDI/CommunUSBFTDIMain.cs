@@ -6,9 +6,7 @@ using System.Windows;
 using System.Xml.Serialization;
 using Commun.Connects.Base;
 using Commun.Global;
-using Commun.Objs;
 using XUtils.Setup;
-using XUtils.Xml;
 
 namespace Commun.Connects.USBFTDI
 {

@@ -15,7 +15,7 @@ namespace Commun.Connects.USBFTDI
 		private void WindowOnLoaded(object sender, RoutedEventArgs e)
 		{
 			// Lists the attached devices, shows the count and preselects the first.
-			FTDIDeviceInfo[] deviceInfos = FTDIHigh.GetDeviceInfos();
+			FTDIDeviceInfo[] deviceInfos = FTDIHigh.GetDeviceInfos(null, null);
 			this.Sensors.ItemsSource = deviceInfos;
 			this.SensorsCount.Content = this.Sensors.Items != null ? this.Sensors.Items.Count.ToString() : "-";
 			if (this.Sensors.Items != null && this.Sensors.Items.Count > 0)

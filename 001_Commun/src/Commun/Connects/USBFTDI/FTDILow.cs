@@ -160,7 +160,7 @@ namespace Commun.Connects.USBFTDI
         public bool PurgeQueuesDevice()
         {
             ftStatus = FTDIConstants.FTStatus.OtherError;
-            ftStatus = FTDIConstants.FTPurge(ftHandle, FTDIConstants.FTPurgeMask.Receive | FTDIConstants.FTPurgeMask.Transmit);
+            ftStatus = FTDIConstants.FTPurge(ftHandle, FTDIConstants.FTPurgeMask.RX | FTDIConstants.FTPurgeMask.TX);
             if (ftStatus != FTDIConstants.FTStatus.OK) return false;
             return true;
         }

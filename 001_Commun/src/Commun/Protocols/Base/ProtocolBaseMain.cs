@@ -6,7 +6,6 @@ using System.Windows.Threading;
 using Commun.Global;
 using Commun.Debug;
 using Commun.Connects;
-using Commun.Connects.Serial;
 using Commun.AppExt;
 
 namespace Commun.Protocols.Base
@@ -169,6 +168,7 @@ namespace Commun.Protocols.Base
                     return;
                 if ( Connects.Base.ConnectsConstants.SetupConnectionType.paketsRecvInterval > 0 )
                 {
+                    Thread.Sleep( Connects.Base.ConnectsConstants.SetupConnectionType.paketsRecvInterval );
                 }
             }
         }

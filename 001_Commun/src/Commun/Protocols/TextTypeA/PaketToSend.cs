@@ -1,13 +1,12 @@
 using System.Linq;
-using XUtils.BytesUtils.Conv;
 using System.Net.Sockets;
 using System.Windows;
 using LibUsbDotNet;
-using LibUsbDotNet.Info;
 using LibUsbDotNet.Main;
 using System.Windows.Threading;
 using System.Windows.Resources;
 using Commun.Global;
+using Commun.AppExt;
 
 namespace Commun.Protocols.TextTypeA
 {
@@ -92,6 +91,15 @@ namespace Commun.Protocols.TextTypeA
       BeginTypeName(paketType, paketName);
       AddDataNameAndValues(dataName, dataValues);
       return this;
+    }
+    /// <summary>
+    /// Sends this packet and waits for the answer through CommunAppExt, whose link is port
+    /// (CommunAppExt.comPortWork); returns an EnumSendEndRecvStatus as int.
+    /// </summary>
+    public int SendAndReceive(ProtocolTextTypeAMain port, out PaketToReceive pktToRcv, int recvFlags)
+    {
+      pktToRcv = null;
+      return (int)CommunAppExt.SendAndReceive(this, ref pktToRcv, (CommunAppExtConsts.EnumRecv)recvFlags);
     }
   }
 

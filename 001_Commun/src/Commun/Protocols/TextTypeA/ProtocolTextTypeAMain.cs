@@ -55,7 +55,7 @@ namespace Commun.Protocols.TextTypeA
         {
             // Packet form is an optional address, then "C V=" and the command number, plus " D="
             // and a value for the set commands. For example, address 3 with SetGain 50 gives "3C
-            // V=4 D=50".
+            // V=17 D=50".
             sb.Clear();
 
             if (adr >= 0) { sb.Append(adr.ToString()); }

@@ -1,3 +1,0 @@
-namespace UniversalDataV4.ValuesItems
-{
-}

@@ -1,5 +1,0 @@
-using Constants= UniversalDataV4.Constants.ConstantTypes;
-
-namespace UniversalDataV4.ValuesItems
-{
-}

@@ -1,0 +1,124 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using Commun.Connects.Base;
+using Commun.Global;
+using Commun.Protocols.Base;
+using Commun.Protocols.TextTypeA;
+using Xunit;
+
+namespace Tests
+{
+    public class CommunTests
+    {
+        static PaketToReceive Parse(string paket)
+        {
+            var p = new PaketToReceive();
+            byte[] b = Encoding.ASCII.GetBytes(paket);
+            p.FromRowPaket(b, b.Length);
+            return p;
+        }
+
+        [Fact]
+        public void ReceiveHeaderGivesTypeAddressNameIdent()
+        {
+            var p = Parse(":3D7 A=1,2,3#");
+            Assert.Equal('\0', p.Type);
+            Assert.Equal(3, p.Address);
+            Assert.Equal("D", p.Name);
+            Assert.Equal(7, p.Ident);
+
+            var ans = Parse(":$C0 S=1#");
+            Assert.Equal('$', ans.Type);
+            Assert.Equal("C", ans.Name);
+            Assert.Equal(0, ans.Ident);
+            Assert.Equal(ConstsProtocol.EnumStatus.OK, ans.Status);
+            Assert.Equal(ConstsProtocol.EnumStatus.None, Parse(":$C0 S=0#").Status);
+        }
+
+        [Fact]
+        public void ReceiveDataByNameWithNegativeAndMissingNumbers()
+        {
+            var p = Parse(":D A=100,-20,16384 G=1,2,3#");
+            Assert.Equal(int.MaxValue, p.Address);
+            Assert.Equal(int.MaxValue, p.Ident);
+            Assert.True(p.FindDataName("A"));
+            Assert.Equal(new[] { 100, -20, 16384, int.MaxValue },
+                new[] { p.GetDataNumberNext(), p.GetDataNumberNext(), p.GetDataNumberNext(), p.GetDataNumberNext() });
+            Assert.True(p.FindDataName("G"));
+            Assert.Equal(1, p.GetDataNumberNext());
+            Assert.False(p.FindDataName("M"));
+
+            var b = Parse(":B T=1500#");
+            Assert.Equal(1500, b.GetDataNumberByName("T"));
+            Assert.Equal(int.MaxValue, b.GetDataNumberByName("Z"));
+        }
+
+        [Fact]
+        public void SendBuildsPaketText()
+        {
+            Assert.Equal("C V=5", new PaketToSend().CreateSimplePaket("C", 5).Paket);
+            Assert.Equal("C V=18 D=AGMP", new PaketToSend().CreateSimplePaket("C", 18, new[] { "AGMP" }).Paket);
+            Assert.Equal("C V=16 D=50", new PaketToSend().CreateSimplePaket("C", 16, new[] { 50 }).Paket);
+            Assert.Equal("$S S=1", new PaketToSend().CreateSimplePaket('$', "S", "S", 1).Paket);
+            Assert.Equal("C V=18 D=A,B", new PaketToSend().CreateSimplePaket("C", 18, new[] { "A", " ", "B" }).Paket);
+        }
+
+        [Fact]
+        public void SendIdentRunsFromOneToIdentMax()
+        {
+            var p = new PaketToSend { IdentMax = 3 };
+            var names = new List<string>();
+            for (int i = 0; i < 4; i++)
+                names.Add(p.CreateSimplePaket("C", 5).Paket);
+            Assert.Equal(new[] { "C1 V=5", "C2 V=5", "C3 V=5", "C1 V=5" }, names);
+        }
+
+        [Fact]
+        public void CommandNumbersAreThoseSentToDevices()
+        {
+            Assert.Equal(0, (byte)ConstsPaket.EnumCmd.None);
+            Assert.Equal(5, (byte)ConstsPaket.EnumCmd.Stop);
+            Assert.Equal(6, (byte)ConstsPaket.EnumCmd.Start);
+            Assert.Equal(16, (byte)ConstsPaket.EnumCmd.SetSpeed);
+            Assert.Equal(18, (byte)ConstsPaket.EnumCmd.SetData);
+        }
+
+        class ChunkConnect : IConnect
+        {
+            public Queue<string> Chunks = new Queue<string>();
+            public bool ShowDebugInfo { get; set; }
+            public ConstsGlobal.EnumReceiveType ReceiveType { get; set; }
+            public bool IsOpen { get { return true; } }
+            public bool Start() { return true; }
+            public void Stop() { }
+            public void Send(string paketOut) { }
+            public int Receive(ref byte[] buffer, int bufferSize)
+            {
+                if (Chunks.Count == 0) return 0;
+                byte[] b = Encoding.ASCII.GetBytes(Chunks.Dequeue());
+                Array.Copy(b, buffer, b.Length);
+                return b.Length;
+            }
+        }
+
+        static List<string> ReceiveAll(params string[] chunks)
+        {
+            var link = new ChunkConnect();
+            foreach (string c in chunks) link.Chunks.Enqueue(c);
+            var protocol = new ProtocolBaseMain(link);
+            var pakets = new List<string>();
+            for (int i = 0; i < 20; i++)
+                if (protocol.ReceiveState == ConstsGlobal.EnumProtocolState.PaketReady)
+                    pakets.Add(protocol.GetPaketAsString());
+            return pakets;
+        }
+
+        [Fact]
+        public void ReceiveFramesPaketsAcrossChunks()
+        {
+            Assert.Equal(new[] { ":ABC#" }, ReceiveAll(":AB", "C#"));
+            Assert.Equal(new[] { ":B#", ":C D=1#" }, ReceiveAll("xx:A:B#yy#", ":C D=1#"));
+        }
+    }
+}
