@@ -22,7 +22,7 @@ namespace UniversalDataV4.Items
         /// </summary>
         public DataValueExtBase[] AllBase
         {
-            get { return items.ToArray(); }
+            get { return items.Cast<DataValueExtBase>().ToArray(); }
             set { items = value.Cast<T>().ToList(); }
         }
 

@@ -51,12 +51,11 @@ namespace UniversalXmlV4.Comment
       {
         xtr.WhitespaceHandling = WhitespaceHandling.None;
 
-        // These reads reach the Comments element; ReadToFollowing then moves to the first Comment.
+        // These reads pass the declaration and the Comments element and land on the first Comment;
+        // ReadToFollowing then moves to the next one. A file without comments makes byte.Parse throw.
         xtr.Read();    // StartDocument
         xtr.Read();    // StartTag
         xtr.Read();    // Comments
-        // The first pass reads attributes from the Comments element itself, so it always adds one
-        // extra item with null key and value; with a missing level, byte.Parse throws.
         do
         {
           CommentItem comment = new CommentItem();

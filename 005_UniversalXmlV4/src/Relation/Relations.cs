@@ -112,8 +112,10 @@ namespace UniversalXmlV4.Relation
 
       List<UniversalDataV4.Relations.Relation> relations = new List<UniversalDataV4.Relations.Relation>();
 
-      // Every file in the folder is read as a relation, whatever its name or extension.
+      // Every file in the folder is read as a relation, whatever its name or extension; sorted,
+      // the numbered names come back in their saved order.
       string[] files = Directory.GetFiles(Path.Combine(directory, "Relations"));
+      Array.Sort(files);
 
       foreach(var file in files)
       {

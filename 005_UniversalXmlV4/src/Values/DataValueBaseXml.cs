@@ -3,7 +3,6 @@ using System.Windows;
 using System.Xml;
 using System.Xml.Serialization;
 using UniversalDataV4.Convert;
-using UniversalDataV4.Underlying;
 using UniversalDataV4.Values;
 
 namespace UniversalXmlV4.Values

@@ -4,7 +4,6 @@ using System.Xml;
 using System.Xml.Serialization;
 using UniversalDataV4.Constants;
 using UniversalDataV4.Convert;
-using UniversalDataV4.Underlying;
 using UniversalDataV4.Values;
 using UniversalDataV4.ValuesItems;
 

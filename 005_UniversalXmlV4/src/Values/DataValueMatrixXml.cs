@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Text;
 using System.Xml;
 using UniversalDataV4.Constants;
 using UniversalDataV4.Convert;
@@ -74,6 +76,71 @@ namespace UniversalXmlV4.Values
         break;
       case Constants.EnumStoreValuesType.IntHex:
         break;
+      }
+    }
+
+    /// <summary>
+    /// The values go as doubles, [0, 0], [0, 1] ... y running first, to fileName plus ".dat".
+    /// </summary>
+    public static void ToBin(string directory, string fileName, DataValueMatrix2DBase dataValueMatrix2DBase)
+    {
+      using(BinaryWriter bw = new BinaryWriter(File.Create(Path.Combine(directory, fileName + "." + Constants.fileDataExtension))))
+      {
+        foreach(double value in dataValueMatrix2DBase.Values)
+        {
+          bw.Write(value);
+        }
+      }
+    }
+
+    /// <summary>
+    /// FromXml has already sized the matrix from "Sy" and "Sx"; the ".dat" file fills it.
+    /// </summary>
+    public static void FromBin(string directory, string fileName, DataValueMatrix2DBase dataValueMatrix2DBase)
+    {
+      using(BinaryReader br = new BinaryReader(File.OpenRead(Path.Combine(directory, fileName + "." + Constants.fileDataExtension))))
+      {
+        for(int x = 0; x < dataValueMatrix2DBase.SizeX; x++)
+        {
+          for(int y = 0; y < dataValueMatrix2DBase.SizeY; y++)
+          {
+            dataValueMatrix2DBase.Values[x, y] = br.ReadDouble();
+          }
+        }
+      }
+    }
+
+    /// <summary>
+    /// One line per x, its y values split by ';', with '.' as the decimal point.
+    /// </summary>
+    public static void ToText(string directory, string fileName, DataValueMatrix2DBase dataValueMatrix2DBase)
+    {
+      StringBuilder sb = new StringBuilder();
+      for(int x = 0; x < dataValueMatrix2DBase.SizeX; x++)
+      {
+        for(int y = 0; y < dataValueMatrix2DBase.SizeY; y++)
+        {
+          if(y != 0)
+          {
+            sb.Append(valueSeparator);
+          }
+          sb.Append(dataValueMatrix2DBase.Values[x, y].ToString("R", Constants.cultureInfoDefault));
+        }
+        sb.AppendLine();
+      }
+      File.WriteAllText(Path.Combine(directory, fileName + "." + Constants.fileDataExtension), sb.ToString());
+    }
+
+    public static void FromText(string directory, string fileName, DataValueMatrix2DBase dataValueMatrix2DBase)
+    {
+      string[] lines = File.ReadAllLines(Path.Combine(directory, fileName + "." + Constants.fileDataExtension));
+      for(int x = 0; x < dataValueMatrix2DBase.SizeX; x++)
+      {
+        string[] texts = lines[x].Split(valueSeparator);
+        for(int y = 0; y < dataValueMatrix2DBase.SizeY; y++)
+        {
+          dataValueMatrix2DBase.Values[x, y] = double.Parse(texts[y], Constants.cultureInfoDefault);
+        }
       }
     }
   }

@@ -8,7 +8,6 @@ using System.Windows;
 using XUtils.DirsAndFiles;
 using XUtils.Setup;
 using XUtils.DialogsSimple;
-using XUtils.Dialogs;
 using XUtilsUniStore;
 using Utils01 = XUtils.DialogsSimple.Utils01;
 

@@ -774,8 +774,8 @@ namespace UniversalStorageV4.Viewer
                     break;
 
                 case DataNodeBase.EnumType.Measure:
-                    InfoGroup infoMeasureGroup = dataValueInfo.InfoGroups.Get(Measure.InfoGroups.Basic);
-                    dataValueInfo.Name = infoMeasureGroup.Items.Get<DataValuePrimitiveString>(Measure.InfoGroups.BasicItems.Name).Value;
+                    InfoGroup infoMeasureGroup = dataValueInfo.InfoGroups.Get(ConstantItems.Measure.InfoGroups.Basic);
+                    dataValueInfo.Name = infoMeasureGroup.Items.Get<DataValuePrimitiveString>(ConstantItems.Measure.InfoGroups.BasicItems.Name).Value;
                     break;
             }
 
