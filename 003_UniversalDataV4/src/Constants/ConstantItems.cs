@@ -60,12 +60,6 @@ namespace UniversalDataV4.Constants
       {
         public const string Basic = "Basic";
 
-        // the same group name, as the MATLAB reader addresses it
-        public static class Names
-        {
-          public const string Basic = InfoGroups.Basic;
-        }
-
         public static class BasicItems
         {
           public const string Name = "Name";

@@ -19,6 +19,9 @@ namespace Sensors.Data
 
 		public override void ResetAll()
 		{
+			System.Array.Clear(pressure, 0, pressure.Length);
+			valP = false;
+			Valid = false;
 		}
 
 		public override void CopyDataAll(DataDeviceBase dataDevice)

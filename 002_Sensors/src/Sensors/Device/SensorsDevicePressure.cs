@@ -243,18 +243,43 @@ namespace Sensors.Device
 
 		public int DataToMatlabCount()
 		{
-			// Reports six values, but DataToMatlab writes nothing into dataOut.
 			return 6;
 		}
 		
+		/// <summary>
+		/// The six pressure channels, then the packet number in the slot after them.
+		/// </summary>
 		public bool DataToMatlab(DataFromDevice dataFromDevice, double[] dataOut)
 		{
+			DataPressure dataP = dataFromDevice.dataPressure["Data0"];
+			for (int i = 0; i < dataP.pressure.Length; i++)
+			{
+				dataOut[i] = dataP.pressure[i];
+			}
+			dataOut[dataP.pressure.Length] = dataFromDevice.Item;
 			return true;
 		}
 
 
 		public void MeasureAction(EnumMeasureAction action, UniversalDataV4.Measure.MeasureData measure)
 		{
+			switch (action)
+			{
+				case EnumMeasureAction.Start:
+					dataAccel.Values.Clear();
+					dataGyro.Values.Clear();
+					dataMag.Values.Clear();
+					measureYes = true;
+					break;
+
+				case EnumMeasureAction.Stop:
+					measureYes = false;
+					var dataList = measure.AddSet("Set1").Items.Add("ValuesAGM");
+					dataList.Items.Add(dataAccel);
+					dataList.Items.Add(dataGyro);
+					dataList.Items.Add(dataMag);
+					break;
+			}
 		}
 
 
@@ -267,8 +292,7 @@ namespace Sensors.Device
 
 
 		/// <summary>
-		/// This flag is never set in the code shown, so the AddValue calls guarded by it do not
-		/// run.
+		/// Set between the measure's Start and Stop, while the samples are recorded.
 		/// </summary>
 		private static bool measureYes = false;
 
