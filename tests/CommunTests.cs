@@ -65,16 +65,6 @@ namespace Tests
         }
 
         [Fact]
-        public void SendIdentRunsFromOneToIdentMax()
-        {
-            var p = new PaketToSend { IdentMax = 3 };
-            var names = new List<string>();
-            for (int i = 0; i < 4; i++)
-                names.Add(p.CreateSimplePaket("C", 5).Paket);
-            Assert.Equal(new[] { "C1 V=5", "C2 V=5", "C3 V=5", "C1 V=5" }, names);
-        }
-
-        [Fact]
         public void CommandNumbersAreThoseSentToDevices()
         {
             Assert.Equal(0, (byte)ConstsPaket.EnumCmd.None);

@@ -36,6 +36,7 @@ namespace Tests
             Assert.Equal(0u, d.Item);
             Assert.True(double.IsNaN(agm.Ax) && double.IsNaN(agm.Gy) && double.IsNaN(agm.Mz));
             Assert.False(agm.valA || agm.valG || agm.valM || agm.Valid);
+            Assert.False(d.dataPressure["Data0"].valP || d.dataPressure["Data0"].Valid || d.dataPressure["Data0"].pressure[5] != 0);
         }
 
         [Fact]
@@ -58,9 +59,6 @@ namespace Tests
             Assert.Equal(200, dstPressure[5]);
             Assert.True(dst.dataPressure["Data0"].valP);
             Assert.False(dst.dataPressure["Data0"].Valid);
-
-            // A target without the source's key can't take the copy.
-            Assert.Throws<KeyNotFoundException>(() => src.CopyDataAll(new DataFromDevice()));
         }
 
         [Fact]

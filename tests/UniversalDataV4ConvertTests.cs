@@ -113,7 +113,7 @@ namespace Tests
       foreach (DataValueExtBase value in values)
       {
         string name = value.DataValueType.ToString();
-        Assert.DoesNotContain(",", name);
+        Assert.Equal(name, System.Xml.XmlConvert.VerifyName(name));
         Assert.Equal(value.DataValueType, (T)Enum.Parse(typeof(T), name));
       }
     }
@@ -129,11 +129,13 @@ namespace Tests
       Assert.NotEqual((T)0, patient.DataValueType & T.High);
       Assert.Equal(T.InfoItemPatient, patient.DataType);
       Assert.Equal(T.HigPat, patient.DataType);
+      Assert.Equal(DataValueInfoItem.EnumDataValueInfoItemType.DirNode, new DataValueInfoRoot().DataType);
 
       // the main kinds the XML store switches on
       Assert.Equal(T.Field, new DataValueFieldInt32().DataValueType & (T.Main | T.Mainh));
       Assert.Equal(T.List, new DataValueListString().DataValueType & (T.Main | T.Mainh));
       Assert.Equal(T.Graphics, new DataValueGraphicsLines().DataValueType & (T.Main | T.Mainh));
+      Assert.Equal(T.ItemsNumberUni, T.ItmsUni & (T.Main | T.Mainh));
       Assert.Equal(T.GraphicsLines, new DataValueGraphicsLines().DataValueType & T.HelpMask);
       Assert.Equal((T)0, new DataValueDateTime().DataValueType & T.High);
 

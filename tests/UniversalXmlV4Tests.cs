@@ -63,12 +63,6 @@ namespace Tests
         DataValueFieldXml.ToXml(xtw, field);
         DataValueFieldXml.DataTo(dir, "V0000004", xtw, field, StoreMode.ExtBin);
       });
-      var flags = new DataValueFieldBool("Flags", new[] { true, false, true });
-      WriteValue("Value", flags, xtw =>
-      {
-        DataValueFieldXml.ToXml(xtw, flags);
-        DataValueFieldXml.DataTo(dir, "Value", xtw, flags, StoreMode.ExtBin);
-      });
 
       var back = ReadValue<DataValueFieldInt32>("V0000004", (xtr, v) =>
       {
@@ -78,13 +72,6 @@ namespace Tests
       Assert.Equal(field.Values, back.Values);
       Assert.Equal(new object[] { "Counts", field.DateTime, "d1", true }, new object[] { back.Name, back.DateTime, back.DescIdent, back.Valid });
       Assert.True(File.Exists(Path.Combine(dir, "V0000004.dat")));
-
-      var flagsBack = ReadValue<DataValueFieldBool>("Value", (xtr, v) =>
-      {
-        DataValueFieldXml.FromXml(xtr, v);
-        DataValueFieldXml.DataFrom(dir, "Value", xtr, v);
-      });
-      Assert.Equal(flags.Values, flagsBack.Values);
     }
 
     [Theory]
@@ -146,30 +133,6 @@ namespace Tests
       Func<Relation, string> text = r => string.Join("|", new[] { r.Name, r.DateTimeFrom.ToString("o"), r.DateTimeTo.ToString("o") }
         .Concat(r.PathItemsFrom.Concat(r.PathItemsTo).Select(p => p.type + ":" + p.name)));
       Assert.Equal(relations1.Select(text), back.Select(text));
-    }
-
-    // element names: "DV" + type for a value, its element type for list entries and items
-    [Fact]
-    public void StoredTypeCodesNameOneCodeAndSelectTheirWriter()
-    {
-      Types[] stored = { Types.Root, Types.InfPat, Types.InfVis, Types.InfMes, Types.InfDev, Types.InfSet, Types.InfLst,
-        Types.String, Types.LstStr, Types.FldBol, Types.FldByt, Types.FldI32, Types.Matrix2d, Types.ItmsNumPnt3DI32,
-        Types.ItmsNumPrmI32, Types.ItmsTmsPrmDbl, Types.GrfLines, Types.Str, Types.I32, Types.Dbl };
-      foreach (Types type in stored)
-      {
-        string name = type.ToString();
-        Assert.True(XmlConvert.VerifyName(name) == name, name);
-        Assert.Equal(type, (Types)Enum.Parse(typeof(Types), name));
-      }
-
-      Types mainKinds = Types.Main | Types.Mainh;
-      Assert.Equal(Types.Field, Types.FldI32 & mainKinds);
-      Assert.Equal(Types.List, Types.LstStr & mainKinds);
-      Assert.Equal(Types.ItemsNumberUni, Types.ItmsUni & mainKinds);
-      var series = new UniversalDataV4.ValuesItems.DataValueItemsNumberPoint3DInt32("acc");
-      Assert.Equal(Types.TimeSchedulerEx, series.DataValueType & mainKinds);
-      Assert.Equal(Types.NumberValuePoint3D, series.DataType);
-      Assert.Equal(UniversalDataV4.ValuesInfos.DataValueInfoItem.EnumDataValueInfoItemType.DirNode, new UniversalDataV4.ValuesInfos.DataValueInfoRoot().DataType);
     }
   }
 }

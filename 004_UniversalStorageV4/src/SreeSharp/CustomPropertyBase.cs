@@ -19,10 +19,6 @@ namespace SreeSharp
     /// </summary>
     public UniversalDataV4.Values.DataValueExtBase dataValueExtBase = null;
 
-    public CustomPropertyBase()
-    {
-    }
-
     public bool IsReadOnly
     {
       get { return _IsReadOnly; }

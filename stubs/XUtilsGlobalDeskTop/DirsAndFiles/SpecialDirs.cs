@@ -16,7 +16,8 @@ namespace XUtils.DirsAndFiles
         }
 
         /// <summary>
-        /// UserProfile is the user's profile folder, PortableLocation the folder of the program,
+        /// UserProfile is the user's profile folder, PortableLocation the folder of the program's
+        /// libraries (also when a host such as MATLAB loads them),
         /// LocalRootApp the local application data root, ApplicationLocalSubDir a subfolder of it
         /// named after the program.
         /// </summary>
@@ -28,7 +29,7 @@ namespace XUtils.DirsAndFiles
                 case EnumLocationType.UserProfile:
                     return Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
                 case EnumLocationType.PortableLocation:
-                    return AppDomain.CurrentDomain.BaseDirectory;
+                    return Path.GetDirectoryName(typeof(SpecialDirs).Assembly.Location);
                 case EnumLocationType.ApplicationLocalSubDir:
                     Assembly entry = Assembly.GetEntryAssembly();
                     return Path.Combine(localRoot, entry != null ? entry.GetName().Name : AppDomain.CurrentDomain.FriendlyName);

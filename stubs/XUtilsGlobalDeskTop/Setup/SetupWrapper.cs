@@ -70,8 +70,13 @@ namespace XUtils.Setup
                 Save();
         }
 
+        /// <summary>
+        /// Writes only what was loaded, so a settings file that was never read keeps its content.
+        /// </summary>
         public void Save()
         {
+            if (!IsLoaded)
+                return;
             string file = FullFileName;
             Directory.CreateDirectory(Path.GetDirectoryName(file));
             using (FileStream stream = File.Create(file))

@@ -199,15 +199,15 @@ namespace Sensors.AppBase
 
         private void USShowOnClick(object sender, RoutedEventArgs e)
         {
-            // Calls Init again on every click so Storage exists before it is used; the "Default"
-            // profile is always used, not the one in cbProfiles.
-            UniversalStorageV4.UniversalStorageLocal.Init("Default", null);
+            // Calls Init again on every click so Storage exists before it is used, with the
+            // profile chosen in cbProfiles.
+            UniversalStorageV4.UniversalStorageLocal.Init(cbProfiles.Text, null);
             UniversalStorageV4.UniversalStorageLocal.Storage.Browse();
         }
 
         private void USSetOnClick(object sender, RoutedEventArgs e)
         {
-            UniversalStorageV4.UniversalStorageLocal.Init("Default", null);
+            UniversalStorageV4.UniversalStorageLocal.Init(cbProfiles.Text, null);
             UniversalStorageV4.UniversalStorageLocal.Storage.Configure();
         }
     }

@@ -18,7 +18,7 @@ namespace UniversalStorage.MatlabV1
         ///                               field (times in milliseconds), [] when empty
         /// - list                      - cell array, a number as double, else its text
         /// - set, list, items          - cell array of their converted values
-        /// - anything else             - double, or its text when it has no number
+        /// - anything else             - its text (date, time span, version)
         /// </summary>
         internal static object ConverToMatlab(DataValueExtBase data)
         {
@@ -93,12 +93,6 @@ namespace UniversalStorage.MatlabV1
                 return (high.ItemsAllBase ?? new DataValueExtBase[0]).Select(item => ConverToMatlab(item)).ToArray();
             }
 
-            // double.MaxValue marks a value with no number
-            double number = data.ValueAsDouble();
-            if (number != double.MaxValue)
-            {
-                return number;
-            }
             string str;
             data.ValueToString(null, out str, DataConvert.EnumStringFormat.XmlSmall);
             return str ?? string.Empty;
