@@ -43,7 +43,7 @@ namespace Commun.Connects.USBDevice
         protected Thread receiveThreadB = null;
         protected bool receiveStopB = false;
 
-        Queue<byte[]> buffers = new Queue<byte[]>();
+        Queue<Tuple<byte[], int>> buffers = new Queue<Tuple<byte[], int>>();
         Queue<byte[]> buffersTemp = new Queue<byte[]>();
 
         object lockObject = new object();
@@ -257,7 +257,7 @@ namespace Commun.Connects.USBDevice
                     } while (bytesOut == 0);
 
                     //#3
-                    buffers.Enqueue(bufferTemp);
+                    buffers.Enqueue(Tuple.Create(bufferTemp, bytesOut));
                 }
             }
             catch { }
@@ -265,7 +265,7 @@ namespace Commun.Connects.USBDevice
 
         private void ReceiveByThreadB()
         {
-            byte[] bufferTemp = null;
+            Tuple<byte[], int> bufferTemp = null;
 
             while (!receiveStopB)
             {
@@ -273,13 +273,12 @@ namespace Commun.Connects.USBDevice
                 {
                     bufferTemp = buffers.Dequeue();
 
-                    // The whole RecvBufferLowSizeUsed bytes are pushed into the ring for every
-                    // chunk, whatever the read returned.
-                    DoBufferGlobal(bufferTemp, RecvBufferLowSizeUsed);
+                    // Only the bytes that the read returned into this chunk are pushed into the ring.
+                    DoBufferGlobal(bufferTemp.Item1, bufferTemp.Item2);
 
                     // The chunk goes back to the free pool only after its bytes are copied into
                     // the ring, so thread A never overwrites data still being copied.
-                    buffersTemp.Enqueue(bufferTemp);
+                    buffersTemp.Enqueue(bufferTemp.Item1);
                 }
             }
         }
@@ -287,21 +286,23 @@ namespace Commun.Connects.USBDevice
         private void DoBufferGlobal(byte[] bufferTemp, int bytesTemp)
         {
             int bytesAct = 0;
+            int bytesDone = 0;
 
             while (bytesTemp > 0)
             {
                 bytesAct = bytesTemp;
 
                 // When a chunk would run past the end of the ring, only the part up to the end is
-                // copied; the loop wraps the store position to 0 and copies the rest from offset 0
-                // of the chunk on the next pass.
+                // copied; the loop wraps the store position to 0 and copies the rest of the chunk
+                // on the next pass.
                 if (recvBufferPosStore + bytesAct > recvBufferSize)
                 {
                     bytesAct = recvBufferSize - recvBufferPosStore;
                 }
 
-                Array.Copy(bufferTemp, 0, recvBuffer, recvBufferPosStore, bytesAct);
+                Array.Copy(bufferTemp, bytesDone, recvBuffer, recvBufferPosStore, bytesAct);
 
+                bytesDone += bytesAct;
                 bytesTemp -= bytesAct;
                 recvBufferPosStore += bytesAct;
 
