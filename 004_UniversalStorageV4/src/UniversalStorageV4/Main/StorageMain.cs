@@ -560,8 +560,31 @@ namespace UniversalStorageV4.Main {
             return ExportExternal(headerText, dataNodeBase, ref directory, null);
         }
 
+        /// <summary>
+        /// Writes the device into the chosen folder as the only kind of child of a store root there,
+        /// so that ImportExternal reads it back.
+        /// </summary>
         public  bool ExportExternal(string headerText, DataNodeBase dataNodeBase, ref string directory, string name) {
-            return false;
+            DataValueInfoDevice device = (DataValueInfoDevice)dataNodeBase.Value;
+            // A device read without its sets is loaded whole first.
+            if (device.ItemsAllBase.Length == 0) {
+                dataNodeBase.Load();
+                device = (DataValueInfoDevice)dataNodeBase.Value;
+            }
+            string selected = SelectDirectory(headerText, directory);
+            if (selected == null)
+                return false;
+            directory = setupExportImport.Items.lastExportDir = selected;
+            SetupSave();
+            if (name != null)
+                device.Name = name;
+            new DataNodeXmlRoot(directory).AddChild(device);
+            return true;
+        }
+
+        private string SelectDirectory(string headerText, string directory) {
+            System.Windows.Forms.FolderBrowserDialog dlg = new System.Windows.Forms.FolderBrowserDialog { Description = headerText, SelectedPath = directory };
+            return dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK ? dlg.SelectedPath : null;
         }
         
         public  void Export() {
@@ -587,7 +610,22 @@ namespace UniversalStorageV4.Main {
             return SaveWithProgress(headerText, null, dataValueInfo);
         }
 
+        /// <summary>
+        /// Reads the first device that ExportExternal wrote into the chosen folder, loaded whole.
+        /// </summary>
         public bool ImportExternal(string headerText, string directory, ref DataNodeBase dataNodeBase) {
+            string selected = SelectDirectory(headerText, directory);
+            if (selected == null)
+                return false;
+            setupExportImport.Items.lastImportDir = selected;
+            SetupSave();
+            foreach (DataNodeBase dataNode in new DataNodeXmlRoot(selected).GetChildren()) {
+                if (dataNode.Value is DataValueInfoDevice) {
+                    dataNode.Load();
+                    dataNodeBase = dataNode;
+                    return true;
+                }
+            }
             return false;
         }
         #endregion === Export === Im

@@ -753,7 +753,7 @@ namespace UniversalStorageV4.Viewer
             System.Windows.Forms.Form dlgItemsForm = new DlgItemsForm();
             dlgItemsForm.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
 
-            dlgItemsForm.Name = "Nastavení údajů pro : " + dataValueInfo.Name;
+            dlgItemsForm.Text = "Nastavení údajů pro : " + dataValueInfo.Name;
             (dlgItemsForm as DlgItemsForm).Infos = dataValueInfo.InfoGroups;
             // Changes are made directly in dataValueInfo.InfoGroups, so there is nothing to copy
             // back after the dialog closes.
