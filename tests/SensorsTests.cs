@@ -100,6 +100,15 @@ namespace Tests
         }
 
         [Fact]
+        public void RangeMappingOnlyWithAveragingAndAngles()
+        {
+            Settings().everageType = XUtils.Math.Everage.EnumEverageType.NoEverage;
+            var agm = new DataAccelGyroMagExt { Roll = 30, ToProcess = DataAccelGyroMagExt.EnumProcess.Everage };
+            agm.Process();
+            Assert.Equal(0, agm.RollPozNegOne);
+        }
+
+        [Fact]
         public void OrientationsHaveTextsAndAreStoredByName()
         {
             // The setup combo box shows Text.GetText(combo name + member) for every combined orientation.

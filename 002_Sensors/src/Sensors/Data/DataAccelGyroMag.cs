@@ -118,7 +118,7 @@ namespace Sensors.Data
 			// RabgeZeroToOne reads the Roll produced by Angles.
 			if ((ToProcess & EnumProcess.Everage) != 0) Everage();
 			if ((ToProcess & EnumProcess.Angles) != 0) Angles();
-			if ((ToProcess & EnumProcess.RangeZeroToOne) != 0) RabgeZeroToOne();
+			if ((ToProcess & EnumProcess.RangeZeroToOne) == EnumProcess.RangeZeroToOne) RabgeZeroToOne();
 		}
 
 		public void Everage()

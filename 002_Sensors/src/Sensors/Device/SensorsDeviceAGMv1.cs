@@ -349,11 +349,11 @@ namespace Sensors.Device
 
             case EnumMeasureAction.Start: 
 
-            // The buffers are static, so all instances share them and a new start clears earlier
-            // data.
-            dataAccel.Values.Clear();
-            dataGyro.Values.Clear();
-            dataMag.Values.Clear();
+            // The buffers are static, so all instances share them. A new start takes new lists,
+            // because the earlier ones belong to the measure saved at the last stop.
+            dataAccel = new DataValueItemsNumberPoint3DInt32("Accel");
+            dataGyro = new DataValueItemsNumberPoint3DInt32("Gyro");
+            dataMag = new DataValueItemsNumberPoint3DInt32("Mag");
             measureYes = true;
         
                 break;
@@ -362,7 +362,7 @@ namespace Sensors.Device
             case EnumMeasureAction.Stop: 
 
             // Recording stops before the buffers are handed to the measure. The same list objects
-            // are added, so the next Start clears the data in them.
+            // are added; the next Start leaves them to it and records into new ones.
             measureYes = false;
             DataValueInfoSet dataSet = measure.AddSet("Set1");
             var dataList = dataSet.Items.Add("ValuesAGM");

@@ -125,9 +125,7 @@ namespace Sensors.Device
 			dataValid = false;
 
 			DataAccelGyroMag dataAccelGyroMag = dataFromDevice.dataAccelGyroMag["Data0"];
-			// Only the motion flags are cleared for each packet. The pressure Valid and valP flags
-			// are never reset here, so once a P group has arrived, the old pressure values stay
-			// marked valid.
+			// The flags are cleared for each packet, so a group absent from it is not marked valid.
 			dataAccelGyroMag.Valid = dataAccelGyroMag.valA = dataAccelGyroMag.valG = dataAccelGyroMag.valM = false;
 			if (pakeNameD.FindDataName("A"))
 			{
@@ -168,6 +166,7 @@ namespace Sensors.Device
 			}
 
 			DataPressure dataPressure = dataFromDevice.dataPressure["Data0"];
+			dataPressure.Valid = dataPressure.valP = false;
 			if (pakeNameD.FindDataName("P"))
 			{
 				dataValid = dataPressure.Valid = dataPressure.valP = true;
@@ -266,9 +265,9 @@ namespace Sensors.Device
 			switch (action)
 			{
 				case EnumMeasureAction.Start:
-					dataAccel.Values.Clear();
-					dataGyro.Values.Clear();
-					dataMag.Values.Clear();
+					dataAccel = new DataValueItemsNumberPoint3DInt32("Accel");
+					dataGyro  = new DataValueItemsNumberPoint3DInt32("Gyro");
+					dataMag   = new DataValueItemsNumberPoint3DInt32("Mag");
 					measureYes = true;
 					break;
 
