@@ -110,5 +110,23 @@ namespace Tests
             Assert.Equal(new[] { ":ABC#" }, ReceiveAll(":AB", "C#"));
             Assert.Equal(new[] { ":B#", ":C D=1#" }, ReceiveAll("xx:A:B#yy#", ":C D=1#"));
         }
+
+        // A failed read of the link
+
+        [Fact]
+        public void ReceiveGoesOnAfterFailedReadMidPaket()
+        {
+            var chunks = new ChunkConnect();
+            var link = new ConnectsBase { iCommun = chunks };
+            var protocol = new ProtocolBaseMain(link);
+            chunks.Chunks.Enqueue(":AB");
+            Assert.Equal(ConstsGlobal.EnumProtocolState.None, protocol.ReceiveState);
+            link.iCommun = null;
+            Assert.Equal(ConstsGlobal.EnumProtocolState.CommunError, protocol.ReceiveState);
+            link.iCommun = chunks;
+            chunks.Chunks.Enqueue("C#");
+            Assert.Equal(ConstsGlobal.EnumProtocolState.PaketReady, protocol.ReceiveState);
+            Assert.Equal(":ABC#", protocol.GetPaketAsString());
+        }
     }
 }

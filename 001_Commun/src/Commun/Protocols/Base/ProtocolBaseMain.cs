@@ -183,7 +183,7 @@ namespace Commun.Protocols.Base
             // Drains every packet already buffered before returning.
             while ( ReceiveState == ConstsGlobal.EnumProtocolState.PaketReady )
             {
-                ProtocolBaseMain.paketCount++;
+                Interlocked.Increment( ref ProtocolBaseMain.paketCount );
 
                 if ( CommunAppExt.DebugOutput )
                     DebugMain.PrintItem( System.Text.Encoding.ASCII.GetString( paketComplete, 0, paketCompleteChars ), DebugMain.EnumType.Receive );
@@ -207,7 +207,8 @@ namespace Commun.Protocols.Base
                 lastState = ConstsGlobal.EnumProtocolState.None;
             }
 
-            if ( ReceiveState == ConstsGlobal.EnumProtocolState.CommunError )
+            // The state the loop ended on; reading ReceiveState again would scan on past an error.
+            if ( lastState == ConstsGlobal.EnumProtocolState.CommunError )
                 return false;
 
             return true;
@@ -221,7 +222,11 @@ namespace Commun.Protocols.Base
             {
                 receiveBufferCount = iConnect.Receive( ref receiveBuffer, BufferSize );
                 if ( receiveBufferCount < 0 )
+                {
+                    // Nothing of a failed read is kept, so the next call reads again.
+                    receiveBufferCount = receivedBufferPos = 0;
                     return ConstsGlobal.EnumProtocolState.CommunError;
+                }
                 receivedBufferPos = paketBufferStartPos = 0;
 
                 if ( receiveBufferCount == 0 )
