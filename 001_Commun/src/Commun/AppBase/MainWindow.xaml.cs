@@ -120,6 +120,8 @@ namespace Commun.AppBase
 		}
 		private void ButtonSendHistoryLoadOnClick(object sender, RoutedEventArgs e)
 		{
+			// Lines added since the last load are written to the current file before another is chosen.
+			this.SendHistoryStore();
 			this.SendHistoryLoad(null);
 		}
 		/// <summary>
@@ -311,6 +313,7 @@ namespace Commun.AppBase
 			CommunAppExt.DebugOutput = false;
 			DebugMain.ListViewOutput = null;
 			DebugMain.TextBlockOutput = null;
+			this.timerForSpeed.Stop();
 			this.SendHistoryStore();
 			this.setupApp.Items.dlgPosition.GetValues(this);
 			setupApp.Save();

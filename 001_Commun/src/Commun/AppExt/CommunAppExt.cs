@@ -126,7 +126,7 @@ namespace Commun.AppExt
             }
             while ( !answerYes && waitTime > 0 );
 
-            if ( waitTime == 0 )
+            if ( !answerYes )
             {
                 System.Windows.MessageBox.Show( "Zarizeni neodpovida!", "!!! Chyba komunikave !!!" );
                 pktToRcv = null;

@@ -23,8 +23,6 @@ namespace Commun.Debug
         public static int ItemsCountSend { get; set; }
         public static int ItemsCountRecv { get; set; }
 
-        static StringBuilder sb = new StringBuilder();
-
         public static void PrintItemApp(string text)
         {
             PrintItem(text, EnumType.App);
@@ -33,7 +31,7 @@ namespace Commun.Debug
         {
             if (!CommunAppExt.DebugOutput) return;
 
-            sb.Clear();
+            StringBuilder sb = new StringBuilder();
             switch (type)
             {
                 case EnumType.App:
@@ -55,8 +53,8 @@ namespace Commun.Debug
             }
             sb.Append(text);
 
-            // Invoke runs the delegate on the UI thread and blocks until it finishes, so the
-            // shared builder is read before another caller on this thread can clear it.
+            // Invoke runs the delegate on the UI thread and blocks until it finishes; each call
+            // builds its own line, so callers on other threads do not mix into it.
             ListViewOutput.Dispatcher.Invoke(new Action(() =>
             {
                 // Checked again because the flag can be switched off between the first check and

@@ -39,6 +39,7 @@ namespace Commun.Protocols.TextTypeA
             type = '\0';
             name = string.Empty;
             ident = 0;
+            status = EnumStatus.None;
 
             // The buffer is reused and grown with 100 bytes spare, so reads past the packet length
             // see leftover bytes from earlier packets.
