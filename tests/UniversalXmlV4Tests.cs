@@ -6,6 +6,7 @@ using UniversalDataV4.Comments;
 using UniversalDataV4.Constants;
 using UniversalDataV4.Relations;
 using UniversalDataV4.Values;
+using UniversalDataV4.ValuesGraphics;
 using UniversalXmlV4.Values;
 using Xunit;
 using StoreMode = UniversalXmlV4.Constants.EnumStoreValuesType;
@@ -110,6 +111,11 @@ namespace Tests
       var back = new CommentsMain();
       UniversalXmlV4.Comment.Comments.FromXml(dir, "V0000002", back);
       Assert.Equal(comments.Comments.Select(c => c.ToString()), back.Comments.Select(c => c.ToString()));
+
+      UniversalXmlV4.Comment.Comments.ToXml(dir, "V0000003", new CommentsMain());
+      var none = new CommentsMain();
+      UniversalXmlV4.Comment.Comments.FromXml(dir, "V0000003", none);
+      Assert.False(none.IsComments);
     }
 
     [Fact]
@@ -119,6 +125,9 @@ namespace Tests
       var relations1 = Enumerable.Range(0, 11).Select(i =>
       {
         var relation = new Relation() { Name = "R" + i, DateTimeFrom = new DateTime(2022, 1, 1).AddDays(i), DateTimeTo = new DateTime(2023, 2, 3, 4, 5, 6, 7) };
+        // the last relation keeps both path lists empty
+        if (i == 10)
+          return relation;
         relation.AddPathItemsFrom(new PathItem() { type = Types.InfPat, name = "Patient" }, false);
         relation.AddPathItemsFrom(new PathItem() { type = Types.ItmsNumPnt3DI32, name = "acc" }, false);
         relation.AddPathItemsTo(new PathItem() { type = Types.InfDev, name = "IMU" + i }, false);
@@ -133,6 +142,47 @@ namespace Tests
       Func<Relation, string> text = r => string.Join("|", new[] { r.Name, r.DateTimeFrom.ToString("o"), r.DateTimeTo.ToString("o") }
         .Concat(r.PathItemsFrom.Concat(r.PathItemsTo).Select(p => p.type + ":" + p.name)));
       Assert.Equal(relations1.Select(text), back.Select(text));
+
+      // saved again with fewer relations, only those come back
+      relations.All = relations1.Take(2).ToArray();
+      UniversalXmlV4.Relation.Relations.ToXml(dir, relations);
+      Assert.Equal(relations1.Take(2).Select(text), UniversalXmlV4.Relation.Relations.FromXml(dir).Select(text));
+    }
+
+    [Fact]
+    public void GraphicsLinesReadOnlyTheirOwnPoints()
+    {
+      Func<float[], DataValueGraphicsLines> lines = xy =>
+      {
+        var graphic = new DataValueGraphicsLines();
+        for (int i = 0; i < xy.Length; i += 2)
+          graphic.Add(new DataValueGraphicsHelpPoint() { x = xy[i], y = xy[i + 1] });
+        return graphic;
+      };
+      var graphics = new[] { lines(new[] { 1.5f, -2f }), lines(new[] { 3f, 4.25f, 5f, 6f }) };
+      using (XmlTextWriter xtw = new XmlTextWriter(Path.Combine(dir, "Graphics.xml"), null))
+      {
+        xtw.WriteStartElement("Graphics");
+        foreach (var graphic in graphics)
+        {
+          xtw.WriteStartElement("DV" + graphic.DataValueType);
+          DataValueGraphicsXml.ToXml(xtw, graphic);
+          xtw.WriteEndElement();
+        }
+        xtw.WriteEndElement();
+      }
+
+      var back = graphics.Select(g => new DataValueGraphicsLines()).ToArray();
+      using (XmlTextReader xtr = new XmlTextReader(Path.Combine(dir, "Graphics.xml")))
+      {
+        foreach (var graphic in back)
+        {
+          Assert.True(xtr.ReadToFollowing("DV" + graphic.DataValueType));
+          DataValueGraphicsXml.FromXml(xtr, graphic);
+        }
+      }
+      Func<DataValueGraphicsLines, string> text = g => string.Join(";", g.All.Select(p => p.x + "," + p.y));
+      Assert.Equal(graphics.Select(text), back.Select(text));
     }
   }
 }

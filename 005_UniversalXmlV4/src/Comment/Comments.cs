@@ -52,10 +52,12 @@ namespace UniversalXmlV4.Comment
         xtr.WhitespaceHandling = WhitespaceHandling.None;
 
         // These reads pass the declaration and the Comments element and land on the first Comment;
-        // ReadToFollowing then moves to the next one. A file without comments makes byte.Parse throw.
+        // ReadToFollowing then moves to the next one. A file without comments has none to read.
         xtr.Read();    // StartDocument
         xtr.Read();    // StartTag
         xtr.Read();    // Comments
+        if(xtr.Name != Comments.comment)
+          return;
         do
         {
           CommentItem comment = new CommentItem();

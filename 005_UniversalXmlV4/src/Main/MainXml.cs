@@ -426,7 +426,12 @@ namespace UniversalXmlV4.Main
       this.itemProcessed = 0;
       this.stopRequest = false;
 
-      // Same name scheme as ValueToXml, for example number 42 gives folder "V0000042".
+      // Same name scheme as ValueToXml, for example number 42 gives folder "V0000042", or file
+      // "V0000042.xml" for a value that is not high.
+      if (File.Exists(Path.Combine(directory, string.Format("V{0:D7}", number) + ".xml")))
+      {
+        return this.ValueFromXml(directory, string.Format("V{0:D7}", number), all);
+      }
       directory = Path.Combine(directory, string.Format("V{0:D7}", number));
 
       return this.ValueFromXml(directory, null, all);
@@ -538,6 +543,20 @@ namespace UniversalXmlV4.Main
         }
 
         string xmlName = ValueToXml(directory, i, dataValueExtBases[i], false);
+      }
+
+      // A stored collection of a high value (its Items or an info group) drops the entries numbered
+      // past it, left from an earlier save with more values.
+      if (subDir != string.Empty && this.storeType == EnumStoreType.Store)
+      {
+        foreach (string url in Directory.GetFileSystemEntries(directory, "V???????.*"))
+        {
+          ushort number;
+          if (ushort.TryParse(Path.GetFileNameWithoutExtension(url).Substring(1), out number) && number >= dataValueExtBases.Length)
+          {
+            if (Directory.Exists(url)) Directory.Delete(url, true); else File.Delete(url);
+          }
+        }
       }
     }
 
@@ -761,7 +780,7 @@ namespace UniversalXmlV4.Main
 
       foreach (string sSubDir in sSubDirs)
       {
-        InfoGroup infoGroup = new InfoGroup(Path.GetFileNameWithoutExtension(sSubDir));
+        InfoGroup infoGroup = new InfoGroup(Path.GetFileName(sSubDir));
 
         infoGroup.Items.AddRange(this.ValuesFromXml(sSubDir, all).ToArray());
         infoGroups.Add(infoGroup);

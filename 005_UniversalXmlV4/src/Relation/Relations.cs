@@ -33,6 +33,12 @@ namespace UniversalXmlV4.Relation
         Directory.CreateDirectory(directoryRelations);
       }
 
+      // Every file in the folder is read back, so the files of an earlier save go first.
+      foreach(var file in Directory.GetFiles(directoryRelations))
+      {
+        File.Delete(file);
+      }
+
       // The outer loop repeats the whole inner pass once per relation, so the same files are
       // rewritten that many times; the result on disk is the same as one pass.
       foreach(var relation in relations.All)
@@ -145,31 +151,39 @@ namespace UniversalXmlV4.Relation
         xtr.ReadStartElement();
 
         relation.DateTimeFrom = DateTime.ParseExact(xtr.ReadElementContentAsString(), "yyyy'y'MM'm'dd'd' HH'h'mm'm'ss's'fff", null);
+        // An empty path list is written as an empty PathItems element, with no PathItem and no end
+        // tag to read.
+        bool pathItemsFrom = !xtr.IsEmptyElement;
         xtr.ReadStartElement();
-        // The do/while reads at least one PathItem, so an empty path list written by ToXmlRelation
-        // cannot be read back.
-        do
+        if(pathItemsFrom)
         {
-          PathItem pathItem = new PathItem();
-          pathItem.type = (ConstantTypes.EnumDataValueType)Enum.Parse(typeof(ConstantTypes.EnumDataValueType), xtr.GetAttribute(typeTag));
-          pathItem.name = xtr.GetAttribute(nameTag);
-          relation.AddPathItemsFrom(pathItem, false);
-        } while(xtr.ReadToNextSibling(pathItemTag));
-        xtr.ReadEndElement();
+          do
+          {
+            PathItem pathItem = new PathItem();
+            pathItem.type = (ConstantTypes.EnumDataValueType)Enum.Parse(typeof(ConstantTypes.EnumDataValueType), xtr.GetAttribute(typeTag));
+            pathItem.name = xtr.GetAttribute(nameTag);
+            relation.AddPathItemsFrom(pathItem, false);
+          } while(xtr.ReadToNextSibling(pathItemTag));
+          xtr.ReadEndElement();
+        }
         xtr.ReadEndElement();
 
         xtr.ReadStartElement();
 
         relation.DateTimeTo = DateTime.ParseExact(xtr.ReadElementContentAsString(), "yyyy'y'MM'm'dd'd' HH'h'mm'm'ss's'fff", null);
+        bool pathItemsTo = !xtr.IsEmptyElement;
         xtr.ReadStartElement();
-        do
+        if(pathItemsTo)
         {
-          PathItem pathItem = new PathItem();
-          pathItem.type = (ConstantTypes.EnumDataValueType)Enum.Parse(typeof(ConstantTypes.EnumDataValueType), xtr.GetAttribute(typeTag));
-          pathItem.name = xtr.GetAttribute(nameTag);
-          relation.AddPathItemsTo(pathItem, false);
-        } while(xtr.ReadToNextSibling(pathItemTag));
-        xtr.ReadEndElement();
+          do
+          {
+            PathItem pathItem = new PathItem();
+            pathItem.type = (ConstantTypes.EnumDataValueType)Enum.Parse(typeof(ConstantTypes.EnumDataValueType), xtr.GetAttribute(typeTag));
+            pathItem.name = xtr.GetAttribute(nameTag);
+            relation.AddPathItemsTo(pathItem, false);
+          } while(xtr.ReadToNextSibling(pathItemTag));
+          xtr.ReadEndElement();
+        }
         xtr.ReadEndElement();
 
         xtr.ReadEndElement();

@@ -53,6 +53,7 @@ namespace UniversalXmlV4.Values
             catch (Exception ex)
             {
                 MessageBox.Show(ex.ToString(), "!!! DataValueDefaultXml - FromXml !!!");
+                throw;
             }
         }
     }

@@ -39,9 +39,9 @@ namespace UniversalXmlV4.Values
             if (dataZyp == UniversalDataV4.Constants.ConstantTypes.EnumDataValueType.GraphicsLines)
             {
                 DataValueGraphicsLines dataValueGraphicsLines = (DataValueGraphicsLines)dataValueGraphicsBase;
-                // Reads to the end of the reader rather than stopping at the closing Points tag,
-                // collecting every Point element found.
-                while (xtr.Read())
+                // Reads up to the closing Points tag, collecting every Point element found; Point
+                // elements are empty, so the first end tag is that of Points.
+                while (xtr.Read() && xtr.NodeType != XmlNodeType.EndElement)
                 {
                     if (xtr.Name == "Point")
                     {

@@ -157,9 +157,9 @@ namespace UniversalXmlV4.Values
                     catch (Exception ex)
                     {
                         MessageBox.Show(ex.ToString(), "!!! DataValueListITimeValuesXml - FromXml !!!");
+                        throw;
                     }
-                    // The item is added even when parsing failed partway, keeping whatever values
-                    // were read before the error.
+                    // A failed parse is passed on after the message, so no partly read item is added.
                     dataValueItemsAnyValueBase.AddValue(itsi);
                 } // primitive
 
@@ -183,6 +183,7 @@ namespace UniversalXmlV4.Values
                     catch (Exception ex)
                     {
                         MessageBox.Show(ex.ToString(), "!!! DataValueListITimeValuesXml - FromXml !!!");
+                        throw;
                     }
                     dataValueItemsAnyValueBase.AddValue(itsi);
                 } // point3d
@@ -206,6 +207,7 @@ namespace UniversalXmlV4.Values
                     catch (Exception ex)
                     {
                         MessageBox.Show(ex.ToString(), "!!! DataValueListITimeValuesXml - FromXml !!!");
+                        throw;
                     }
                     dataValueItemsAnyValueBase.AddValue(itnv);
                 }
@@ -228,6 +230,7 @@ namespace UniversalXmlV4.Values
                     catch (Exception ex)
                     {
                         MessageBox.Show(ex.ToString(), "!!! DataValueItemNumberValues Primitive - FromXml !!!");
+                        throw;
                     }
                     dataValueItemsAnyValueBase.AddValue(iv);
                 }
@@ -250,6 +253,7 @@ namespace UniversalXmlV4.Values
                     catch (Exception ex)
                     {
                         MessageBox.Show(ex.ToString(), "!!! DataValueItemNumberValues Point3D - FromXml !!!");
+                        throw;
                     }
                     dataValueItemsAnyValueBase.AddValue(iv);
                 }

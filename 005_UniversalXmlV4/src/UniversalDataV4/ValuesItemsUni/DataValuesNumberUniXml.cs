@@ -145,10 +145,9 @@ namespace UniversalDataV4.ValuesItemsUni
                 }
 
                 string v = xtr.GetAttribute("V", String.Empty);
-                // An empty V attribute splits into one empty string, which int.Parse or
-                // double.Parse rejects; more values than the Values array holds overflow its
-                // bounds.
-                string[] sv = v.Split(',');
+                // An empty V attribute gives no values; more values than the Values array holds
+                // overflow its bounds.
+                string[] sv = v.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                 switch (dataValueItemsUniBase.ItemValueType)
                 {
                     case Constants.Constants.EnumValueType.Int:
