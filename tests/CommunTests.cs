@@ -129,4 +129,42 @@ namespace Tests
             Assert.Equal(":ABC#", protocol.GetPaketAsString());
         }
     }
+
+    public class CommunLinkTests
+    {
+        [Fact]
+        public void UsbRingKeepsEveryByteWhenReadSlowerThanFilled()
+        {
+            var usb = new Commun.Connects.USBDevice.CntUSBDevice01 { ReceiveTypeLow = ConstsGlobal.EnumReceiveType.ByThreeThreats };
+            var push = typeof(Commun.Connects.USBDevice.CntUSBDevice01).GetMethod("DoBufferGlobal",
+                System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            // The receive thread pushes 1001 chunks of 1024 bytes, one more than the ring holds,
+            // before anything is read.
+            var pusher = new System.Threading.Thread(() =>
+            {
+                for (int i = 0; i <= 1000; i++)
+                {
+                    byte[] chunk = new byte[1024];
+                    for (int j = 0; j < chunk.Length; j++) chunk[j] = (byte)i;
+                    push.Invoke(usb, new object[] { chunk, chunk.Length });
+                }
+            });
+            pusher.IsBackground = true;
+            pusher.Start();
+            pusher.Join(500);
+
+            var expected = new List<byte>();
+            for (int i = 0; i <= 1000; i++)
+                for (int j = 0; j < 1024; j++) expected.Add((byte)i);
+            var got = new List<byte>();
+            byte[] buffer = new byte[1024];
+            for (int tries = 0; got.Count < expected.Count && tries < 10000; tries++)
+            {
+                int n = usb.ReceiveInt(ref buffer, buffer.Length);
+                for (int j = 0; j < n; j++) got.Add(buffer[j]);
+                if (n == 0) System.Threading.Thread.Sleep(1);
+            }
+            Assert.Equal(expected, got);
+        }
+    }
 }

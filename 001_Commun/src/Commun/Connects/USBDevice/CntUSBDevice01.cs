@@ -190,10 +190,19 @@ namespace Commun.Connects.USBDevice
             }
 
             //--STOP
+            // Each is closed on its own, so a failure of one does not leave the others open.
             try
             {
                 reader.Dispose();
+            }
+            catch { }
+            try
+            {
                 writer.Dispose();
+            }
+            catch { }
+            try
+            {
                 MyUsbDevice.Close();
             }
             catch { }
@@ -240,7 +249,13 @@ namespace Commun.Connects.USBDevice
                         continue;
                     }
 
-                    bufferTemp = buffersTemp.Dequeue();
+                    // Both threads change both queues, so each Enqueue and Dequeue is made under the
+                    // lock; each queue is emptied by one thread only, so a count seen above zero
+                    // still holds when that thread takes the chunk.
+                    lock (lockObject)
+                    {
+                        bufferTemp = buffersTemp.Dequeue();
+                    }
 
                     //#2
                     //!!! need send longer time interval between to paket - of trebels(!) ...
@@ -252,12 +267,18 @@ namespace Commun.Connects.USBDevice
                         }
                         catch
                         {
+                            // A failed read, e.g. of an unplugged device, ends receiving and
+                            // reports the link closed.
+                            isOpen = false;
                             return;
                         }
                     } while (bytesOut == 0);
 
                     //#3
-                    buffers.Enqueue(Tuple.Create(bufferTemp, bytesOut));
+                    lock (lockObject)
+                    {
+                        buffers.Enqueue(Tuple.Create(bufferTemp, bytesOut));
+                    }
                 }
             }
             catch { }
@@ -271,14 +292,20 @@ namespace Commun.Connects.USBDevice
             {
                 while (buffers.Count > 0)
                 {
-                    bufferTemp = buffers.Dequeue();
+                    lock (lockObject)
+                    {
+                        bufferTemp = buffers.Dequeue();
+                    }
 
                     // Only the bytes that the read returned into this chunk are pushed into the ring.
                     DoBufferGlobal(bufferTemp.Item1, bufferTemp.Item2);
 
                     // The chunk goes back to the free pool only after its bytes are copied into
                     // the ring, so thread A never overwrites data still being copied.
-                    buffersTemp.Enqueue(bufferTemp.Item1);
+                    lock (lockObject)
+                    {
+                        buffersTemp.Enqueue(bufferTemp.Item1);
+                    }
                 }
             }
         }
@@ -291,6 +318,20 @@ namespace Commun.Connects.USBDevice
             while (bytesTemp > 0)
             {
                 bytesAct = bytesTemp;
+
+                // No more than the free room of the ring is stored; the rest of the chunk waits
+                // until ReceiveInt has read enough, so unread data is never overwritten.
+                lock (lockObject)
+                {
+                    if (bytesAct > recvBufferSize - recvBufferBytesCount)
+                        bytesAct = recvBufferSize - recvBufferBytesCount;
+                }
+
+                if (bytesAct == 0)
+                {
+                    Thread.Sleep(1);
+                    continue;
+                }
 
                 // When a chunk would run past the end of the ring, only the part up to the end is
                 // copied; the loop wraps the store position to 0 and copies the rest of the chunk
