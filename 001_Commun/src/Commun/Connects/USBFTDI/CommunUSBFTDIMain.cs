@@ -50,6 +50,8 @@ namespace Commun.Connects.USBFTDI
 			catch (Exception ex)
 			{
 				MessageBox.Show(ex.ToString(), "CommunUSBFTDIMain - Start");
+				// The device is closed again, so a later Start can open it.
+				try { this.usb.CloseDevice(); } catch { }
 				return false;
 			}
 			// A 100 ms pause before first use.

@@ -17,8 +17,8 @@ namespace Commun.Connects.USBFTDI
         private const int ListByIndexSerialNumber = 0x40000001;
 
         /// <summary>
-        /// A handle of 0 means nothing has been opened; CloseDevice relies on this to skip the
-        /// driver call.
+        /// A handle of 0 means nothing is open; CloseDevice resets it to 0 and relies on this to
+        /// skip the driver call.
         /// </summary>
         private uint ftHandle = 0;
         private FTDIConstants.FTStatus ftStatus = FTDIConstants.FTStatus.OtherError;
@@ -93,6 +93,7 @@ namespace Commun.Connects.USBFTDI
             ftStatus = FTDIConstants.FTOpen(deviceIndex, out ftHandle);
             if (ftStatus != FTDIConstants.FTStatus.OK) return false;
 
+            isOpen = true;
 
             return true;
         }
@@ -135,15 +136,15 @@ namespace Commun.Connects.USBFTDI
         /// </summary>
         public  void CloseDevice()
         {
-            // The handle is not reset after closing, so a second call passes the old handle to
-            // FTClose again.
+            // The handle is reset after closing, so a second call does not pass it to FTClose again.
             if (ftHandle == 0) return;
             
             ftStatus = FTDIConstants.FTStatus.OtherError;            
             ftStatus = FTDIConstants.FTClose(ftHandle);
-            // isOpen is cleared before the status check, so the object reports closed even when
-            // FTClose fails and throws.
+            // isOpen and the handle are cleared before the status check, so the object reports
+            // closed even when FTClose fails and throws.
             isOpen = false;
+            ftHandle = 0;
             if (ftStatus != FTDIConstants.FTStatus.OK) throw new USBChipFTDIException(ftStatus);
         }
 
@@ -337,8 +338,10 @@ namespace Commun.Connects.USBFTDI
         public bool SetUSBParameters(byte latencyTime, uint dwInTransferSize)
         {            
              ftStatus = FTDIConstants.FTSetLatencyTimer(ftHandle, latencyTime);
+             if (ftStatus != FTDIConstants.FTStatus.OK) return false;
              
              ftStatus = FTDIConstants.FTSetUSBParameters(ftHandle, dwInTransferSize, 0x1000);
+             if (ftStatus != FTDIConstants.FTStatus.OK) return false;
              
              
              return true;

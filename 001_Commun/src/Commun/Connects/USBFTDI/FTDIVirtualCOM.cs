@@ -27,11 +27,11 @@ namespace Commun.Connects.USBFTDI
 
             int VCP = 0;
 
-            // An error here returns without closing the handle opened above, leaving that device
-            // open.
+            // An error here closes the handle opened above before returning.
             ftStatus = FTDIConstants.FTGetComPortNumber(ftHandleTemp, out VCP);                
             if (ftStatus != FTDIConstants.FTStatus.OK)
             {
+                FTDIConstants.FTClose(ftHandleTemp);
                 return (-2);
             }
 
