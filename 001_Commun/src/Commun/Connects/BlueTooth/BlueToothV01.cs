@@ -62,7 +62,10 @@ namespace Commun.Connects.BlueTooth
 
         public bool Start()
         {            
-            BluetoothEndPoint localEndPoint = new BluetoothEndPoint(BlueToothVDiscoveryV01.LocalMacAddress(0), BluetoothService.SerialPort);
+            // With no Bluetooth radio there is no local address and nothing to connect with.
+            BluetoothAddress localAddress = BlueToothVDiscoveryV01.LocalMacAddress(0);
+            if (localAddress == null) return false;
+            BluetoothEndPoint localEndPoint = new BluetoothEndPoint(localAddress, BluetoothService.SerialPort);
             localClient = null;
             ns = null;
             try {
@@ -71,11 +74,10 @@ namespace Commun.Connects.BlueTooth
                 return false;
             }
 
-            // Parse throws on an invalid address, and this exception is not caught here.
-            BluetoothAddress targetAddress = BluetoothAddress.Parse(TargetAddress);
             try
             {
-                localClient.Connect(targetAddress, BluetoothService.SerialPort);
+                // An unset or invalid address throws here and is handled like a failed connection.
+                localClient.Connect(BluetoothAddress.Parse(TargetAddress), BluetoothService.SerialPort);
             }
             catch(Exception ex)
             {

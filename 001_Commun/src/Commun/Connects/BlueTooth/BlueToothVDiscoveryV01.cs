@@ -67,8 +67,8 @@ namespace Commun.Connects.BlueTooth
         }
 
         /// <summary>
-        /// ShowDialog blocks, so the returned task is already completed when this method returns,
-        /// unless an exception occurred before the dialog closed.
+        /// ShowDialog blocks, so the returned task is already completed when this method returns;
+        /// an exception before the dialog closes completes it with a null result.
         /// </summary>
         public static Task<BTDevice> DiscoverDevicesTask()
         {            
@@ -193,10 +193,9 @@ namespace Commun.Connects.BlueTooth
             catch(Exception ex)
             {
                 MessageBox.Show(ex.ToString());
+                task.TrySetResult(null);
             }
 
-            // If an exception is caught before any result is set, this task never completes and
-            // awaiting it hangs.
             return task.Task;
         }        
     }
