@@ -36,6 +36,24 @@ namespace Tests
       Assert.Null(new StorageDataValueInfo(device.Value, device).GetPathNodeType(DataNodeBase.EnumType.Patient));
     }
 
+    // a caller that selects AllOne, AllMany or All tests each level's bit with AND
+    [Fact]
+    public void SelectLevelAllMasksHoldEveryLevel()
+    {
+      Constants.EnumSelectLevelType one = Constants.EnumSelectLevelType.Root, many = Constants.EnumSelectLevelType.Root;
+      foreach (Constants.EnumSelectLevelType level in Enum.GetValues(typeof(Constants.EnumSelectLevelType)))
+      {
+        string name = level.ToString();
+        if (name.StartsWith("All")) continue;
+        if (name.EndsWith("One")) one |= level;
+        if (name.EndsWith("Many")) many |= level;
+      }
+
+      Assert.Equal(Constants.EnumSelectLevelType.AllOne, one);
+      Assert.Equal(Constants.EnumSelectLevelType.AllMany, many);
+      Assert.Equal(Constants.EnumSelectLevelType.All, one | many);
+    }
+
     static object ConverToMatlab(DataValueExtBase value)
     {
       MethodInfo method = typeof(MatlabMain).GetMethod("ConverToMatlab", BindingFlags.NonPublic | BindingFlags.Static);

@@ -45,9 +45,9 @@ namespace UniversalStorageV4
       ItemMany      = 0x01000000,
       ValueMany     = 0x02000000,
 
-      AllOne = 0x000002FF,
-      AllMany = 0x02FE0001,
-      All = 0x02FE02FF,
+      AllOne = 0x000003FF,
+      AllMany = 0x03FE0001,
+      All = 0x03FE03FF,
     }
 
     /// <summary>

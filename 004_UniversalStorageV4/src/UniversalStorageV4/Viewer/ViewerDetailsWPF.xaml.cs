@@ -316,7 +316,7 @@ namespace UniversalStorageV4.Viewer
                     if (data.Value.DataType == UniversalDataV4.Constants.ConstantTypes.EnumDataValueType.GroupedList)
                         typeData = "List";
 
-                    if (data.Value != null)
+                    if (data != actualNode)
                         cesta.Insert(0, data.Value);
                     bool typeDataShow = true;
                     // With visit and measure levels hidden, those nodes are still added to cesta
@@ -434,6 +434,7 @@ namespace UniversalStorageV4.Viewer
 
                 dgViewDetails.ItemsSource = null;
                 dgViewDetails.ItemsSource = CollectionView;
+                this.bSelect.IsEnabled = false;
             }
             else
             {
@@ -548,6 +549,7 @@ namespace UniversalStorageV4.Viewer
                     {
                         CreateNewColumns(new DataGridTextColumn { Header = " Hodnota ", Width = new DataGridLength(1, DataGridLengthUnitType.Star), Binding = new Binding() });
                         dgViewDetails.ItemsSource = rows;
+                        this.bSelect.IsEnabled = false;
                     }
                 }
             }
@@ -709,7 +711,7 @@ namespace UniversalStorageV4.Viewer
                 return;
             }
 
-            itemToShowSelected = (ItemToShow)dgViewDetails.SelectedItem;
+            itemToShowSelected = dgViewDetails.SelectedItem as ItemToShow;
 
             if (itemToShowSelected == null)
             {
@@ -758,6 +760,7 @@ namespace UniversalStorageV4.Viewer
             // Changes are made directly in dataValueInfo.InfoGroups, so there is nothing to copy
             // back after the dialog closes.
             dlgItemsForm.ShowDialog();
+            dlgItemsForm.Dispose();
 
 
             switch (dataNode.Type)
@@ -792,7 +795,7 @@ namespace UniversalStorageV4.Viewer
 
         private void bRemoveClick(object sender, RoutedEventArgs e)
         {
-            if (dgViewDetails.SelectedItems.Count != 1)
+            if (dgViewDetails.SelectedItems.Count != 1 || !(dgViewDetails.SelectedItem is ItemToShow))
             {
                 MessageBox.Show("Není označena / vybrána žádná položka!", "!!! Chyba vyberu !!!");
                 return;

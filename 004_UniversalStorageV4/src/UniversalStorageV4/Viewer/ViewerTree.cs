@@ -127,9 +127,9 @@ namespace UniversalStorageV4.Viewer
                     catch { viewItem.Items.Add(new TreeViewItem() { Header = "!!! Chybny uzel !!!" }); }
                 }
             }
-            // Only the top-level call (depth 3, from the expand handler via depth 2 children? no:
-            // root call passes 2) marks a node loaded; at depth 2 the flag stays false so the
-            // expand handler can rebuild its children later.
+            // No caller passes depth 3; the expand handler marks the expanded item loaded after
+            // filling its children, and at depth 2 the flag stays false so that handler can fill
+            // this item's children when it is expanded.
             if (zanoreni == 3)
                 treeViewMyItem.expanded = true;
         }  // NodeToTree
@@ -163,6 +163,7 @@ namespace UniversalStorageV4.Viewer
                     NodeToTree(tvChild, null, 2);
                 }
             }
+            ((TreeViewMyItem)item.Tag).expanded = true;
             dlgSimpleGrid.Title = (!string.IsNullOrEmpty(Text) ? Text : "") + $" Items [{itemsCount}]";
         }  // ExtOnBeforeExpand
 
