@@ -39,6 +39,25 @@ namespace Tests
       Assert.Null(measure.GetList("Extra"));
     }
 
+    // a discarded set or an earlier run no longer takes the values
+    [Fact]
+    public void MeasureDataAfterRemoveLastSetAndSecondStart()
+    {
+      var measure = new MeasureData("IMU", "Accel") { Count = 2 };
+      measure.Start();
+      measure.AddSet("Set1");
+      measure.AddSet("Set2");
+      measure.RemoveLastSet();
+      var value = measure.AddValueToList("Accel", new DataValuePrimitiveString());
+      var accel = measure.Device.Items["Set1"].Items["Accel"];
+      Assert.Same(value, accel.Items[0]);
+
+      measure.Start();
+      Assert.True(measure.HesNext);
+      Assert.Null(measure.AddValueToList("Accel", new DataValuePrimitiveString()));
+      Assert.Single(accel.Items.All);
+    }
+
     [Fact]
     public void CloneKeepsTypeAndCommentsAndComparesEqual()
     {
@@ -126,6 +145,26 @@ namespace Tests
       other.AddValue(new ItemNumberPoint3DInt32(4, 5, 0, 2));
       series.Compare(other, ref differences);
       Assert.Single(differences);
+    }
+
+    // a field or a text not filled yet holds null
+    [Fact]
+    public void UnfilledFieldsAndTextsConvertAndCompare()
+    {
+      Assert.Empty(new DataValueFieldInt32("acc").GetAsDoubles());
+
+      var text = new ItemNamePrimitiveString("Jan");
+      Assert.Equal("Jan", text.value);
+      Assert.Null(text.Name);
+      var differences = new List<CompareResult>();
+      text.Compare(new ItemNamePrimitiveString("Jan"), ref differences);
+      Assert.Empty(differences);
+      text.Compare(new ItemNamePrimitiveString(null, "n"), ref differences);
+      Assert.Equal(2, differences.Count);
+
+      var name = new DataValuePrimitiveString() { Value = null };
+      name.Compare(new DataValuePrimitiveString(), ref differences);
+      Assert.Equal("V", differences[2].NameValue);
     }
 
     [Fact]

@@ -124,11 +124,14 @@ namespace UniversalDataV4.Measure
         }
 
         /// <summary>
-        /// Starts a fresh device value, dropping sets from an earlier run.
+        /// Starts a fresh device value, dropping sets from an earlier run and the bindings to them.
         /// </summary>
         public void Start()
         {
             device = new DataValueInfoDevice(deviceName) { DateTime = DateTime.Now };
+            setActual = null;
+            measureActual = 0;
+            listNamesToLists.ToList().ForEach(key => listNamesToLists[key.Key] = null);
 
             Finished = false;
         }
@@ -225,8 +228,8 @@ namespace UniversalDataV4.Measure
         }
 
         /// <summary>
-        /// Also moves the current set to the new last one; when none is left the current set keeps
-        /// pointing at the removed set.
+        /// Also moves the current set and the list targets to the new last one; when none is left
+        /// the list targets are cleared and the current set keeps pointing at the removed set.
         /// </summary>
         public void RemoveLastSet()
         {
@@ -242,6 +245,8 @@ namespace UniversalDataV4.Measure
                     {
                         setActual = device.Items[device.Items.Count-1];
                     }
+
+                    listNamesToLists.ToList().ForEach(key => listNamesToLists[key.Key] = device.Items.Count > 0 ? setActual.Items[key.Key] : null);
                 }
             }
         }

@@ -59,6 +59,7 @@ namespace UniversalDataV4.NodeLoadSaveUpdate
             dlgProgress.Owner = Owner;
             dlgProgress.Show();
 
+            itemProcessedActual = 0;
             // Subscribed before the thread starts so no progress report from the worker is missed.
             dataNode.OnEventProgress += OnProgress;
 
@@ -67,8 +68,6 @@ namespace UniversalDataV4.NodeLoadSaveUpdate
             t.Start();
 
             // int.MaxValue from the node acts as the end signal and stops the loop.
-            itemProcessedActual = 0;
-
             while (itemProcessedActual != int.MaxValue)
             {
                 // Keeps the progress window responsive because this loop blocks the calling
@@ -101,7 +100,7 @@ namespace UniversalDataV4.NodeLoadSaveUpdate
                     dlgProgress.LabelTime = "Cas ... z ... ";
                 }
                 // Ends the loop once the worker finishes even if it never sent the end signal.
-                if (t.ThreadState == ThreadState.Stopped)
+                if ((t.ThreadState & ThreadState.Stopped) == ThreadState.Stopped)
                 {
                     break;
                 }

@@ -482,7 +482,7 @@ namespace UniversalDataV4.Values
             object objTarget = dataValueTarget.converInfos[i].delegateGetValue();
 
             // Equals on boxed values means 1 (int) and 1L (long) count as different.
-            if (!objThis.Equals(objTarget))
+            if (!Equals(objThis, objTarget))
             {
               throw new ExceptionCompare() { Desc = converInfos[i].nameValue };
             }

@@ -166,8 +166,8 @@ namespace UniversalDataV4.Values
 
     public override double[] GetAsDoubles()
     {
-      double[] res = new double[values.Length];
-      for (int indexValue = 0; indexValue < values.Length; indexValue++)
+      double[] res = new double[ValueCount];
+      for (int indexValue = 0; indexValue < res.Length; indexValue++)
       {
         res[indexValue] = System.Convert.ToDouble(values[indexValue]);
       }

@@ -73,9 +73,9 @@ namespace UniversalDataV4.Values
           object objThis = converInfos[i].delegateGetValue();
           object objTarget = dataValueTarget.converInfos[i].delegateGetValue();
 
-          if (!objThis.Equals(objTarget))
+          if (!Equals(objThis, objTarget))
           {
-            compareResult.Add(new CompareResult() { NameClass = GetType().Name, NameValue = converInfos[i].nameValue + " (" + objThis.ToString() + " <> " + objTarget.ToString() + ")" });
+            compareResult.Add(new CompareResult() { NameClass = GetType().Name, NameValue = converInfos[i].nameValue + " (" + objThis + " <> " + objTarget + ")" });
           }
         }
       }

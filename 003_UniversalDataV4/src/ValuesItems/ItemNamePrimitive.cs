@@ -237,7 +237,7 @@ namespace UniversalDataV4.ValuesItems
         { }
 
         public ItemNamePrimitiveString(string value) :
-            base(value)
+            base(value, null)
         { }
 
         public ItemNamePrimitiveString(string value, string name) :

@@ -228,7 +228,7 @@ namespace UniversalDataV4.Viewers
     static void OnDoubleClick(object sender, EventArgs e)
     {
       System.Windows.Controls.TreeView tree = (System.Windows.Controls.TreeView)sender;
-      System.Windows.Controls.TreeViewItem treeViewItem = (System.Windows.Controls.TreeViewItem)tree.SelectedItem;
+      System.Windows.Controls.TreeViewItem treeViewItem = tree.SelectedItem as System.Windows.Controls.TreeViewItem;
 
       if (treeViewItem == null || treeViewItem.Tag == null)
       {}
