@@ -712,10 +712,10 @@ namespace UniversalXmlV4.Main
         {
           if (this.storeType == EnumStoreType.Update)
           {
-            string cmtFile1 = Path.Combine(directory, valueName + ".cmt");
-            if (File.Exists(cmtFile1))
+            string cmtFile = Path.Combine(directory, valueName + ".cmt");
+            if (File.Exists(cmtFile))
             {
-              File.Delete(cmtFile1);
+              File.Delete(cmtFile);
             }
           }
         }

@@ -69,12 +69,12 @@ namespace UniversalXmlV4.Relation
         // ParseExact in the others.
         xtw.WriteElementString(dateTimeTag, relation.DateTimeFrom.ToString("yyyy'y'MM'm'dd'd' HH'h'mm'm'ss's'fff"));
         xtw.WriteStartElement(pathItemsTag);
-        foreach(var item1 in relation.PathItemsFrom)
+        foreach(var pathItem in relation.PathItemsFrom)
         {
           {
             xtw.WriteStartElement(pathItemTag);
-            xtw.WriteAttributeString(typeTag, item1.type.ToString());
-            xtw.WriteAttributeString(nameTag, item1.name);
+            xtw.WriteAttributeString(typeTag, pathItem.type.ToString());
+            xtw.WriteAttributeString(nameTag, pathItem.name);
             xtw.WriteEndElement();
           }
         }
@@ -84,12 +84,12 @@ namespace UniversalXmlV4.Relation
         xtw.WriteStartElement(toTag);
         xtw.WriteElementString(dateTimeTag, relation.DateTimeTo.ToString("yyyy'y'MM'm'dd'd' HH'h'mm'm'ss's'fff"));
         xtw.WriteStartElement(pathItemsTag);
-        foreach(var item1 in relation.PathItemsTo)
+        foreach(var pathItem in relation.PathItemsTo)
         {
           {
             xtw.WriteStartElement(pathItemTag);
-            xtw.WriteAttributeString(typeTag, item1.type.ToString());
-            xtw.WriteAttributeString(nameTag, item1.name);
+            xtw.WriteAttributeString(typeTag, pathItem.type.ToString());
+            xtw.WriteAttributeString(nameTag, pathItem.name);
             xtw.WriteEndElement();
           }
         }

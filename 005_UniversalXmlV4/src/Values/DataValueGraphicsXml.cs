@@ -14,8 +14,8 @@ namespace UniversalXmlV4.Values
         /// </summary>
         public static void ToXml(XmlTextWriter xtw, DataValueGraphicsBase dataValueGraphicsBase)
         {
-            UniversalDataV4.Constants.ConstantTypes.EnumDataValueType dataZyp = dataValueGraphicsBase.DataValueType & UniversalDataV4.Constants.ConstantTypes.EnumDataValueType.HelpMask;
-            if (dataZyp == UniversalDataV4.Constants.ConstantTypes.EnumDataValueType.GraphicsLines)
+            UniversalDataV4.Constants.ConstantTypes.EnumDataValueType dataType = dataValueGraphicsBase.DataValueType & UniversalDataV4.Constants.ConstantTypes.EnumDataValueType.HelpMask;
+            if (dataType == UniversalDataV4.Constants.ConstantTypes.EnumDataValueType.GraphicsLines)
             {
                 DataValueGraphicsLines dataValueGraphicsLines = (DataValueGraphicsLines)dataValueGraphicsBase;
                 xtw.WriteStartElement("Points");
@@ -35,8 +35,8 @@ namespace UniversalXmlV4.Values
 
         public static void FromXml(XmlTextReader xtr, DataValueGraphicsBase dataValueGraphicsBase)
         {
-            UniversalDataV4.Constants.ConstantTypes.EnumDataValueType dataZyp = dataValueGraphicsBase.DataValueType & UniversalDataV4.Constants.ConstantTypes.EnumDataValueType.HelpMask;
-            if (dataZyp == UniversalDataV4.Constants.ConstantTypes.EnumDataValueType.GraphicsLines)
+            UniversalDataV4.Constants.ConstantTypes.EnumDataValueType dataType = dataValueGraphicsBase.DataValueType & UniversalDataV4.Constants.ConstantTypes.EnumDataValueType.HelpMask;
+            if (dataType == UniversalDataV4.Constants.ConstantTypes.EnumDataValueType.GraphicsLines)
             {
                 DataValueGraphicsLines dataValueGraphicsLines = (DataValueGraphicsLines)dataValueGraphicsBase;
                 // Reads up to the closing Points tag, collecting every Point element found; Point
