@@ -542,7 +542,7 @@ namespace UniversalXmlV4.Main
           return;
         }
 
-        string xmlName = ValueToXml(directory, i, dataValueExtBases[i], false);
+        ValueToXml(directory, i, dataValueExtBases[i], false);
       }
 
       // A stored collection of a high value (its Items or an info group) drops the entries numbered

@@ -100,7 +100,7 @@ namespace UniversalXmlV4.Node
         {
           // 65535 is passed as the index in place of a child number; ValueToXml decides what it
           // means.
-          iDataStore.ValueToXml(dirNameIn, (UInt16)65535, dataValue, false);
+          iDataStore.ValueToXml(dirNameIn, 65535, dataValue, false);
         }
       }
     }
@@ -334,7 +334,7 @@ namespace UniversalXmlV4.Node
     {
       get
       {
-        return ((MainXml)iDataStore).Items(dirName);
+        return iDataStore.Items(dirName);
       }
     }
 

@@ -157,8 +157,7 @@ namespace UniversalXmlV4.Node
       // Reserves number max+1 (0 for the first) for a new folder without loading it; the number is
       // not taken until something is stored there.
       string directory = ((MainXml)iDataStore).GetChildDirectory(dirName, chidrenCount == 0 ? 0 : chidrenNumberMax + 1);
-      DataNodeXml dataNodeXml = new DataNodeXml(directory, false);
-      return dataNodeXml;
+      return new DataNodeXml(directory, false);
     }
 
     protected string dirName = null;

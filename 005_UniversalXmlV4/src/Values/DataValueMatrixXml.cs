@@ -18,8 +18,8 @@ namespace UniversalXmlV4.Values
     {
       // The "Sy" attribute holds SizeX and "Sx" holds SizeY; FromXml reads them back the same way,
       // so both sides must change together.
-      xtw.WriteAttributeString("Sy", dataValueMatrix2DBase.SizeX.ToString()); ;
-      xtw.WriteAttributeString("Sx", dataValueMatrix2DBase.SizeY.ToString()); ;
+      xtw.WriteAttributeString("Sy", dataValueMatrix2DBase.SizeX.ToString());
+      xtw.WriteAttributeString("Sx", dataValueMatrix2DBase.SizeY.ToString());
     }
 
     public static void DataTo(string directory, string fileName, XmlTextWriter xtw, DataValueMatrix2DBase dataValueMatrix2DBase, Constants.EnumStoreValuesType storeValuesType)
