@@ -16,7 +16,7 @@ namespace UniversalStorageV4
         /// <summary>
         /// cesta setupu Storage na doskovom disku.
         /// </summary>
-        public static string setupPathDefault = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location.ToString()), "SetupUniversalStorage");
+        public static string setupPathDefault = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "SetupUniversalStorage");
 
         // stores the UniversalStorage pointer
         public static StorageMain Storage = null;

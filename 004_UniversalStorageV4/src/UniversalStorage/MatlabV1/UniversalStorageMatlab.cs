@@ -80,7 +80,7 @@ namespace UniversalStorage.MatlabV1
         {
             // Nastavenie storage
             Storage = new StorageMain() { MinLevel = DataNodeBase.EnumType.ReadData };  // kvôli rýchlosti treba načítavať  len pri zmene nodu
-            Storage.TotalPath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location.ToString()),"SetupUniversalStorage");
+            Storage.TotalPath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location),"SetupUniversalStorage");
             Storage.Open();
             // The profile name is set only after Open, so the profile filter applies to a storage
             // that is already open.
@@ -337,7 +337,7 @@ namespace UniversalStorage.MatlabV1
             }
 
             devices.Clear();
-            devices.AddRange((IEnumerable<DataValueInfoDevice>)Storage.SelectData("Vyber Dat", true));
+            devices.AddRange(Storage.SelectData("Vyber Dat", true));
 
             return devices.Count;
         }
@@ -477,7 +477,7 @@ namespace UniversalStorage.MatlabV1
         public static double GetDevicesCount()
         {
             if (devices == null) return 0;
-            else return (double)devices.Count;
+            else return devices.Count;
         }
 
         /// <summary>

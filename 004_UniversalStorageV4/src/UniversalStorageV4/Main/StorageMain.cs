@@ -760,9 +760,7 @@ namespace UniversalStorageV4.Main {
                 }
                 list.Add(c);
             }
-            StorageDataValueInfo[] ret = list.ToArray();
-
-            return ret;
+            return list.ToArray();
         }
 
         /// <summary>

@@ -508,9 +508,9 @@ namespace UniversalStorageV4.Viewer
                             string ValueTemp = null;
                             // Each list element becomes one row, and an element that cannot be
                             // formatted shows an error placeholder.
-                            for (int i = 0; i < ((DataValueListBase)(object)data).ValueCount; i++)
+                            for (int i = 0; i < ((DataValueListBase)data).ValueCount; i++)
                             {
-                                if (((DataValueListBase)(object)data).ValueToString(i, out ValueTemp, UniversalDataV4.Convert.DataConvert.EnumStringFormat.ToGui))
+                                if (((DataValueListBase)data).ValueToString(i, out ValueTemp, UniversalDataV4.Convert.DataConvert.EnumStringFormat.ToGui))
                                 {
                                     rows.Add(ValueTemp);
                                 }
@@ -524,7 +524,7 @@ namespace UniversalStorageV4.Viewer
                         case UniversalDataV4.Constants.ConstantTypes.EnumDataValueType.ValueItemTimeAlways:
                         case UniversalDataV4.Constants.ConstantTypes.EnumDataValueType.ValueItemTimeFirst:
                         case UniversalDataV4.Constants.ConstantTypes.EnumDataValueType.ValueItemTimeLast:
-                            DataValueItemsAnyValueBase dataValueItemsAnyValueBase = (DataValueItemsAnyValueBase)(object)data;
+                            DataValueItemsAnyValueBase dataValueItemsAnyValueBase = (DataValueItemsAnyValueBase)data;
                             ItemAnyValueBase itemAnyValueBase = null;
                             // Items that ValueToBase cannot read are skipped without a placeholder
                             // row.
@@ -536,7 +536,7 @@ namespace UniversalStorageV4.Viewer
                             break;
 
                         case UniversalDataV4.Constants.ConstantTypes.EnumDataValueType.ValueItemTimeSpan:
-                            DataValueItemsAnyValueBase dataValueSpan = (DataValueItemsAnyValueBase)(object)data;
+                            DataValueItemsAnyValueBase dataValueSpan = (DataValueItemsAnyValueBase)data;
                             ItemAnyValueBase itemValueBase = null;
                             for (int i = 0; i < dataValueSpan.ValueCount; i++)
                                 if (dataValueSpan.ValueToBase(i, out itemValueBase))
@@ -727,7 +727,7 @@ namespace UniversalStorageV4.Viewer
                 MessageBox.Show("Zobrazit podrobnosti / editovat lze pouze polozku obsahujici informace", "Chyba vyberu");
                 return;
             }
-            DataValueInfoHighBase dataValueInfo = (DataValueInfoHighBase)(object)dataNode.Value;
+            DataValueInfoHighBase dataValueInfo = (DataValueInfoHighBase)dataNode.Value;
 
             InfoGroup infoGroup = null;
             switch (dataNode.Type)

@@ -114,7 +114,7 @@ namespace UniversalStorageV4.Viewer
                     {
                         var IiIgItemInfoGroup = new TreeViewItem() { Header = infoGroup.ToString(), Tag = infoGroup };
                         treeViewItem.Items.Add(IiIgItemInfoGroup);
-                        foreach (DataValueExtBase dataValueExtBase in ((DataValueHighBase)infoGroup).ItemsAllBase)
+                        foreach (DataValueExtBase dataValueExtBase in infoGroup.ItemsAllBase)
                             IiIgItemInfoGroup.Items.Add(ViewerDataStructure.ValueToTree(dataValueExtBase, dataValueExtBase));
                     }
                 }
