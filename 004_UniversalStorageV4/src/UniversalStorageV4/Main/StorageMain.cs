@@ -97,7 +97,7 @@ namespace UniversalStorageV4.Main {
                     if (setupGlobal.Items.xmlDefaultSubDir) {
                         // An optional fixed subdirectory is appended under the configured or
                         // default database directory.
-                        dir = Path.Combine(dir, "UniversalStotage");
+                        dir = Path.Combine(dir, Constants.xmlDatabaseDirDefault);
                     }
                     // Only Version4 creates a root. For any other version the existing
                     // dataNodeRoot value is kept and stored in the cache under this profile.
@@ -388,9 +388,9 @@ namespace UniversalStorageV4.Main {
             }
             DataNodeBase dataNodeVisit = dataNodePatient;
             // Starting at the patient node, this takes the first child at each level until it
-            // reaches a node whose DataType is 151. Data is therefore always saved under the first
+            // reaches a Measure node (InfoMeasure). Data is therefore always saved under the first
             // child chain, never under a later visit.
-            for (; (int)dataNodeVisit.Value.DataType != 151; dataNodeVisit = dataNodeVisit.GetChildren()[0]);
+            for (; dataNodeVisit.Value.DataType != ConstantTypes.EnumDataValueType.InfoMeasure; dataNodeVisit = dataNodeVisit.GetChildren()[0]);
 
             // This reuses an existing child under that node when there is one and creates one
             // otherwise. The device value is then assigned to it, replacing whatever value it
