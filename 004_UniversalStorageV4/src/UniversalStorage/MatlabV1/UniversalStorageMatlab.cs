@@ -457,10 +457,10 @@ namespace UniversalStorage.MatlabV1
                 var nodesBase = nodePatient.GetChildren();
                 var nodesHigh = nodesBase[0].GetChildren();
 
-                var nodeRE = nodesHigh[0].GetChild((ushort)indexDevice);
+                var node = nodesHigh[0].GetChild((ushort)indexDevice);
 
-                nodeRE.Load(); // ak chceme aj preview
-                devices.Add((DataValueInfoDevice)nodeRE.Value);
+                node.Load(); // ak chceme aj preview
+                devices.Add((DataValueInfoDevice)node.Value);
                 return true;
             }
             catch (Exception ex)

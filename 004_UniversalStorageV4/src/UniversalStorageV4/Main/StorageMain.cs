@@ -476,8 +476,8 @@ namespace UniversalStorageV4.Main {
         public bool LoadWithProgressDevices(ref DataValueInfoDevice[] dataValueInfoDevices) {
             return LoadWithProgressDevices(ref dataValueInfoDevices, true, null);
         }
-        public bool LoadWithProgressDevices(ref DataValueInfoDevice[] dataValueInfoDevices, bool oblyOne) {
-            return LoadWithProgressDevices(ref dataValueInfoDevices, oblyOne, null);
+        public bool LoadWithProgressDevices(ref DataValueInfoDevice[] dataValueInfoDevices, bool onlyOne) {
+            return LoadWithProgressDevices(ref dataValueInfoDevices, onlyOne, null);
         }
         /// <summary>
         /// Selection and loading happen in LoadWithProgress. Here the results are only cast to
@@ -773,15 +773,15 @@ namespace UniversalStorageV4.Main {
                 return true;
             }
             try {
-                DataNodeBase dataNodeBase2 = null;
+                DataNodeBase dataNodeOfType = null;
                 foreach (DataNodeBase.EnumType nodeTypeCurrent in dataTypesAndNames.Keys) {
                     if (sdvi.value.dataNode.Type == nodeTypeCurrent) {    // Same type as main
-                        dataNodeBase2 = sdvi.value.dataNode;
+                        dataNodeOfType = sdvi.value.dataNode;
                     }
                     else {
-                        dataNodeBase2 = sdvi.GetPathNodeType(nodeTypeCurrent).dataNode;
+                        dataNodeOfType = sdvi.GetPathNodeType(nodeTypeCurrent).dataNode;
                     }
-                    if (dataNodeBase2.Value.Name != dataTypesAndNames[nodeTypeCurrent]) {
+                    if (dataNodeOfType.Value.Name != dataTypesAndNames[nodeTypeCurrent]) {
                         return false;
                     }
                 }

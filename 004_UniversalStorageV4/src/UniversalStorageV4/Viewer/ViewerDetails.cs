@@ -114,9 +114,9 @@ namespace UniversalStorageV4.Viewer
       dlgViewer.SelectLevel = Constants.EnumSelectLevelType.None;
       dlgViewer.MinLevel = DataNodeBase.EnumType.None;
 
-      bool? flag = dlgViewer.ShowDialog();
+      bool? result = dlgViewer.ShowDialog();
       // A null result and false both count as cancelled.
-      if (flag == null || (bool)flag == false) return false;
+      if (result == null || (bool)result == false) return false;
 
       return true;
     }
@@ -158,9 +158,9 @@ namespace UniversalStorageV4.Viewer
         dlgViewer.Height = 0.8f * sc.WorkingArea.Height;
       }    
       
-      bool? flag = dlgViewer.ShowDialog();
+      bool? result = dlgViewer.ShowDialog();
       // On cancel the caller's array is left untouched.
-      if (flag == null || (bool)flag == false) return false;
+      if (result == null || (bool)result == false) return false;
 
       storageDataValueInfos = dlgViewer.DataNodeSelected;
       return true;

@@ -119,11 +119,11 @@ namespace UniversalStorageV4.Viewer
                     }
                 }
                 DataNodeBase[] children = treeViewMyItem.dataNodeBase.GetChildren();
-                foreach (DataNodeBase treeNodeBase1 in children)
+                foreach (DataNodeBase childNode in children)
                 {
                     // A child that throws while loading is replaced by a marker item so one bad
                     // node does not stop its siblings.
-                    try { NodeToTree(viewItem, treeNodeBase1, zanoreni - 1); }
+                    try { NodeToTree(viewItem, childNode, zanoreni - 1); }
                     catch { viewItem.Items.Add(new TreeViewItem() { Header = "!!! Chybny uzel !!!" }); }
                 }
             }
