@@ -38,8 +38,8 @@ namespace UniversalDataV4.Convert
     const string dateTimeGuiFormat = "dd'.'MM'.'yyyy HH':'mm':'ss";
     static readonly CultureInfo culture = CultureInfo.InvariantCulture;
 
-    #region Convernfo[]
-    public static string[] GetValueNames(Convernfo[] converInfos)
+    #region ConverInfo[]
+    public static string[] GetValueNames(ConverInfo[] converInfos)
     {
       if (converInfos == null)
       {
@@ -51,7 +51,7 @@ namespace UniversalDataV4.Convert
     /// <summary>
     /// Without a name the first Value field is meant, the main value of the object.
     /// </summary>
-    static Convernfo Find(Convernfo[] converInfos, string nameValue)
+    static ConverInfo Find(ConverInfo[] converInfos, string nameValue)
     {
       if (converInfos == null)
       {
@@ -59,29 +59,29 @@ namespace UniversalDataV4.Convert
       }
       if (nameValue == null)
       {
-        return converInfos.FirstOrDefault(converInfo => converInfo.dataType == Convernfo.EnumValueType.Value);
+        return converInfos.FirstOrDefault(converInfo => converInfo.dataType == ConverInfo.EnumValueType.Value);
       }
       return converInfos.FirstOrDefault(converInfo => converInfo.nameValue == nameValue);
     }
 
-    public static bool GetValueStr(Convernfo[] converInfos, string nameValue, out string valueStr, EnumStringFormat stringFormat)
+    public static bool GetValueStr(ConverInfo[] converInfos, string nameValue, out string valueStr, EnumStringFormat stringFormat)
     {
-      Convernfo converInfo = Find(converInfos, nameValue);
+      ConverInfo converInfo = Find(converInfos, nameValue);
       if (converInfo == null)
       {
         valueStr = null;
         return false;
       }
-      valueStr = ValueTotring(converInfo.delegateGetValue(), stringFormat);
+      valueStr = ValueToString(converInfo.delegateGetValue(), stringFormat);
       return true;
     }
 
     /// <summary>
     /// Text that does not parse into the field's type throws, and the field keeps its value.
     /// </summary>
-    public static bool SetValueStr(Convernfo[] converInfos, string nameValue, string valueStr, EnumStringFormat stringFormat)
+    public static bool SetValueStr(ConverInfo[] converInfos, string nameValue, string valueStr, EnumStringFormat stringFormat)
     {
-      Convernfo converInfo = Find(converInfos, nameValue);
+      ConverInfo converInfo = Find(converInfos, nameValue);
       if (converInfo == null)
       {
         return false;
@@ -90,14 +90,14 @@ namespace UniversalDataV4.Convert
       return true;
     }
 
-    public static string ToString(Convernfo[] converInfos, EnumOutType outType, EnumStringFormat stringFormat)
+    public static string ToString(ConverInfo[] converInfos, EnumOutType outType, EnumStringFormat stringFormat)
     {
       if (converInfos == null)
       {
         return string.Empty;
       }
 
-      var texts = converInfos.Select(converInfo => ValueTotring(converInfo.delegateGetValue(), stringFormat));
+      var texts = converInfos.Select(converInfo => ValueToString(converInfo.delegateGetValue(), stringFormat));
       switch (outType)
       {
         case EnumOutType.Values:
@@ -108,13 +108,13 @@ namespace UniversalDataV4.Convert
           return string.Join(", ", converInfos.Zip(texts, (converInfo, text) => converInfo.nameValue + "=" + text));
       }
     }
-    #endregion Convernfo[]
+    #endregion ConverInfo[]
 
     #region One value
     /// <summary>
     /// Formats one value; null gives an empty string.
     /// </summary>
-    public static string ValueTotring(object value, EnumStringFormat stringFormat)
+    public static string ValueToString(object value, EnumStringFormat stringFormat)
     {
       bool hex = stringFormat == EnumStringFormat.HexData;
 

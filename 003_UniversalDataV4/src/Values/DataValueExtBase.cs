@@ -29,7 +29,7 @@ namespace UniversalDataV4.Values
     protected CommentsMain comments = null;
 
     [XmlIgnore]
-    public Convernfo[] converInfos = null;
+    public ConverInfo[] converInfos = null;
 
     #region Construktors
     /// <summary>

@@ -146,7 +146,7 @@ namespace UniversalDataV4.Values
     {
       // Index is not range-checked and values must not be null. For these inputs this throws
       // instead of returning false.
-      valueStr = UniversalDataV4.Convert.DataConvert.ValueTotring(values[index], stringFormat);
+      valueStr = UniversalDataV4.Convert.DataConvert.ValueToString(values[index], stringFormat);
       return true;
     }
 

@@ -88,7 +88,7 @@ namespace UniversalDataV4.Values
     public override bool ValueToString(int index, out string valueStr,
                                   DataConvert.EnumStringFormat stringFormat = DataConvert.EnumStringFormat.Default)
     {
-      valueStr = DataConvert.ValueTotring(values[index], stringFormat);
+      valueStr = DataConvert.ValueToString(values[index], stringFormat);
       return true;
     }
 
@@ -98,11 +98,11 @@ namespace UniversalDataV4.Values
     public override bool ValueFromStringAdd(string valueStr,
                                         DataConvert.EnumStringFormat stringFormat = DataConvert.EnumStringFormat.Default)
     {
-      Convernfo[] converInfoAdd = new Convernfo[]
+      ConverInfo[] converInfoAdd = new ConverInfo[]
       {
-        new Convernfo()
+        new ConverInfo()
         {
-          dataType = Convernfo.EnumValueType.Value,
+          dataType = ConverInfo.EnumValueType.Value,
           nameValue = "V",
           type = typeof(T),
           delegateSetValue = delegate(System.Object valueObj) { values.Add((T)valueObj); change = true; }

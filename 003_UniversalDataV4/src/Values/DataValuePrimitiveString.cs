@@ -24,11 +24,11 @@ namespace UniversalDataV4.Values
 
     protected override void InitExt()
     {
-      converInfos = new Convernfo[]
+      converInfos = new ConverInfo[]
       {
-        new Convernfo()
+        new ConverInfo()
         {
-          dataType = Convernfo.EnumValueType.Value,
+          dataType = ConverInfo.EnumValueType.Value,
           nameValue = "V",
           type = typeof(string),
           delegateGetValue = delegate { return value; },

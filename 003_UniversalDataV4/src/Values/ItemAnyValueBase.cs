@@ -13,7 +13,7 @@ namespace UniversalDataV4.Values
   public class ItemAnyValueBase
   {
     [XmlIgnore]
-    protected Convernfo[] converInfos = null;
+    protected ConverInfo[] converInfos = null;
 
     public ItemAnyValueBase()
     {

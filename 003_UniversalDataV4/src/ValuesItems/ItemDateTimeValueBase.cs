@@ -36,13 +36,13 @@ namespace UniversalDataV4.ValuesItems
 
         protected override void InitExt()
         {
-            converInfos = new Convernfo[]
+            converInfos = new ConverInfo[]
             {
-                new Convernfo() { dataType = Convernfo.EnumValueType.Time, nameValue = "T", type = typeof(DateTime),
+                new ConverInfo() { dataType = ConverInfo.EnumValueType.Time, nameValue = "T", type = typeof(DateTime),
                     delegateGetValue = () => { return time; },
                     delegateSetValue = (object valueObj) => { time = (DateTime)valueObj; } },
 
-                new Convernfo() { dataType = Convernfo.EnumValueType.Value, nameValue = "V", type = typeof(T),
+                new ConverInfo() { dataType = ConverInfo.EnumValueType.Value, nameValue = "V", type = typeof(T),
                     delegateGetValue = () => { return value; },
                     delegateSetValue = (object valueObj) => { value = (T)valueObj; } },
             };

@@ -123,15 +123,15 @@ namespace UniversalDataV4.ValuesItems
         {
             // The names "T" and "V" must match the XmlAttribute names on Name and ValueXml,
             // because ValueXml looks its entry up by the name "V".
-            converInfos = new Convernfo[]
+            converInfos = new ConverInfo[]
             {
                 // "T" : Name
-                new Convernfo() { dataType = Convernfo.EnumValueType.Default, nameValue = "T", type = typeof(string),
+                new ConverInfo() { dataType = ConverInfo.EnumValueType.Default, nameValue = "T", type = typeof(string),
                     delegateGetValue = () => { return Name; },                                 // Get Event
                     delegateSetValue = (object valueObj) => { Name = (string)valueObj; } },    // Set Event
                     
                 // "V" : Value
-                new Convernfo() { dataType = Convernfo.EnumValueType.Value, nameValue = "V", type = typeof(T),
+                new ConverInfo() { dataType = ConverInfo.EnumValueType.Value, nameValue = "V", type = typeof(T),
                     delegateGetValue = () => { return value; },                                // Get Event
                     delegateSetValue = (object valueObj) => { value = (T)valueObj; } } ,      // Set Event
             };

@@ -118,15 +118,15 @@ namespace UniversalDataV4.ValuesItems
         protected override void InitExt()
         {
             // "V" must match the XmlAttribute on ValueXml; "T" carries the long Number.
-            converInfos = new Convernfo[]
+            converInfos = new ConverInfo[]
             {
                 // "T" : Name
-                new Convernfo() { dataType = Convernfo.EnumValueType.Default, nameValue = "T", type = typeof(long),
+                new ConverInfo() { dataType = ConverInfo.EnumValueType.Default, nameValue = "T", type = typeof(long),
                     delegateGetValue = () => { return Number; },                                 // Get Event
                     delegateSetValue = (object valueObj) => { Number = (long)valueObj; } },    // Set Event
                     
                 // "V" : Value
-                new Convernfo() { dataType = Convernfo.EnumValueType.Value, nameValue = "V", type = typeof(T),
+                new ConverInfo() { dataType = ConverInfo.EnumValueType.Value, nameValue = "V", type = typeof(T),
                     delegateGetValue = () => { return value; },                                // Get Event
                     delegateSetValue = (object valueObj) => { value = (T)valueObj; } } ,      // Set Event
             };
@@ -299,25 +299,25 @@ namespace UniversalDataV4.ValuesItems
         {
             // Here "T" is marked as a Value type rather than Default as in the primitive items, so
             // any conversion code that branches on dataType treats Number differently for points.
-            converInfos = new Convernfo[]
+            converInfos = new ConverInfo[]
             {
                 // "T" : Name
-                new Convernfo() { dataType = Convernfo.EnumValueType.Value, nameValue = "T", type = typeof(long),
+                new ConverInfo() { dataType = ConverInfo.EnumValueType.Value, nameValue = "T", type = typeof(long),
                     delegateGetValue = () => { return Number; },                                 // Get Event
                     delegateSetValue = (object valueObj) => { Number = (long)valueObj; } },    // Set Event
                     
                 // "Vx" : Value
-                new Convernfo() { dataType = Convernfo.EnumValueType.Value, nameValue = "Vx", type = typeof(T),
+                new ConverInfo() { dataType = ConverInfo.EnumValueType.Value, nameValue = "Vx", type = typeof(T),
                     delegateGetValue = () => { return valueX; },                                // Get Event
                     delegateSetValue = (object valueObj) => { valueX = (T)valueObj; } } ,      // Set Event
                 
                 // "Vy" : Value
-                new Convernfo() { dataType = Convernfo.EnumValueType.Value, nameValue = "Vy", type = typeof(T),
+                new ConverInfo() { dataType = ConverInfo.EnumValueType.Value, nameValue = "Vy", type = typeof(T),
                     delegateGetValue = () => { return valueY; },                                // Get Event
                     delegateSetValue = (object valueObj) => { valueY = (T)valueObj; } } ,      // Set Event
                     
                 // "Vz" : Value
-                new Convernfo() { dataType = Convernfo.EnumValueType.Value, nameValue = "Vz", type = typeof(T),
+                new ConverInfo() { dataType = ConverInfo.EnumValueType.Value, nameValue = "Vz", type = typeof(T),
                     delegateGetValue = () => { return valueZ; },                                // Get Event
                     delegateSetValue = (object valueObj) => { valueZ = (T)valueObj; } } ,      // Set Event
             };

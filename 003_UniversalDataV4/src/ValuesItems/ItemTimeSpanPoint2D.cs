@@ -58,33 +58,33 @@ namespace UniversalDataV4.ValuesItems
     /// </summary>
     protected override void InitExt()
     {
-      converInfos = new Convernfo[]
+      converInfos = new ConverInfo[]
       {
-        new Convernfo()
+        new ConverInfo()
         {
-          dataType = Convernfo.EnumValueType.Time,
+          dataType = ConverInfo.EnumValueType.Time,
           nameValue = "T",
           type = typeof(TimeSpan),
-          delegateGetValue = new Convernfo.DelegateGetValue(() => { return time;}),
-          delegateSetValue = new Convernfo.DelegateSetValue((valueObj) => { time = (TimeSpan)valueObj;})
+          delegateGetValue = new ConverInfo.DelegateGetValue(() => { return time;}),
+          delegateSetValue = new ConverInfo.DelegateSetValue((valueObj) => { time = (TimeSpan)valueObj;})
         },
 
-        new Convernfo()
+        new ConverInfo()
         {
-          dataType = Convernfo.EnumValueType.Value,
+          dataType = ConverInfo.EnumValueType.Value,
           nameValue = "Vx",
           type = typeof(T),
-          delegateGetValue = new Convernfo.DelegateGetValue(() => { return valueX; }),
-          delegateSetValue = new Convernfo.DelegateSetValue((valueObj) => { valueX = (T)valueObj; })
+          delegateGetValue = new ConverInfo.DelegateGetValue(() => { return valueX; }),
+          delegateSetValue = new ConverInfo.DelegateSetValue((valueObj) => { valueX = (T)valueObj; })
         },
         
-        new Convernfo()
+        new ConverInfo()
         {
-          dataType = Convernfo.EnumValueType.Value,
+          dataType = ConverInfo.EnumValueType.Value,
           nameValue = "Vy",
           type = typeof(T),
-          delegateGetValue = new Convernfo.DelegateGetValue(() => { return valueY; }),
-          delegateSetValue = new Convernfo.DelegateSetValue((valueObj) => { valueY = (T)valueObj; })
+          delegateGetValue = new ConverInfo.DelegateGetValue(() => { return valueY; }),
+          delegateSetValue = new ConverInfo.DelegateSetValue((valueObj) => { valueY = (T)valueObj; })
         }
       };
     }

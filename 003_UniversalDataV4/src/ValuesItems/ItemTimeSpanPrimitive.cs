@@ -157,26 +157,26 @@ namespace UniversalDataV4.ValuesItems
     /// </summary>
     protected override void InitExt()
     {
-      converInfos = new Convernfo[]
+      converInfos = new ConverInfo[]
       {
-        new Convernfo()
+        new ConverInfo()
         {
           // The setter casts with (TimeSpan), so the converter must hand back a boxed TimeSpan,
           // not a string or ticks.
-          dataType = Convernfo.EnumValueType.Time,
+          dataType = ConverInfo.EnumValueType.Time,
           nameValue = "T",
           type = typeof(TimeSpan),
-          delegateGetValue = new Convernfo.DelegateGetValue(() => { return time;}),
-          delegateSetValue = new Convernfo.DelegateSetValue((valueObj) => { time = (TimeSpan)valueObj;  })
+          delegateGetValue = new ConverInfo.DelegateGetValue(() => { return time;}),
+          delegateSetValue = new ConverInfo.DelegateSetValue((valueObj) => { time = (TimeSpan)valueObj;  })
         },
 
-        new Convernfo()
+        new ConverInfo()
         {
-          dataType = Convernfo.EnumValueType.Value,
+          dataType = ConverInfo.EnumValueType.Value,
           nameValue = "V",
           type = typeof(T),
-          delegateGetValue = new Convernfo.DelegateGetValue(() => { return value; }),
-          delegateSetValue = new Convernfo.DelegateSetValue((valueObj) => { value = (T)valueObj; })
+          delegateGetValue = new ConverInfo.DelegateGetValue(() => { return value; }),
+          delegateSetValue = new ConverInfo.DelegateSetValue((valueObj) => { value = (T)valueObj; })
         }
       };
     }

@@ -36,11 +36,11 @@ namespace UniversalDataV4.ValuesOthers
 
 		protected override void InitExt()
 		{
-			converInfos= new Convernfo[]
+			converInfos= new ConverInfo[]
 			{
-				new Convernfo()
+				new ConverInfo()
 				{
-					dataType= Convernfo.EnumValueType.Value,
+					dataType= ConverInfo.EnumValueType.Value,
 					nameValue= "V", type= typeof(System.DateTime),
 					delegateGetValue= delegate { return value; },
 					delegateSetValue= delegate(System.Object valueObj) { value= (System.DateTime)valueObj; }

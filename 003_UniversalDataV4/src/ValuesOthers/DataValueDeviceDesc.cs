@@ -48,15 +48,15 @@ namespace UniversalDataV4.ValuesOthers
 			// The setters cast to String and UInt16, so the converter must box exactly those
 			// types; a boxed int for ResX would throw an invalid cast.
 			converInfos=
-				new Convernfo[] 
+				new ConverInfo[] 
 			{
-				new Convernfo() { dataType= Convernfo.EnumValueType.Value, nameValue= "Manuf", type= typeof(string), delegateGetValue= delegate { return Manuf; }, delegateSetValue= delegate(System.Object valueObj) { Manuf = (System.String)valueObj; } },
-				new Convernfo() { dataType= Convernfo.EnumValueType.Value, nameValue= "Product", type= typeof(string), delegateGetValue= delegate { return Product; }, delegateSetValue= delegate(System.Object valueObj) { Product = (System.String)valueObj; } },
-				new Convernfo() { dataType= Convernfo.EnumValueType.Value, nameValue= "Model", type= typeof(string), delegateGetValue= delegate { return Model; }, delegateSetValue= delegate(System.Object valueObj) { Model = (System.String)valueObj; } },
-				new Convernfo() { dataType= Convernfo.EnumValueType.Value, nameValue= "ResX", type= typeof(ushort), delegateGetValue= delegate { return ResX; }, delegateSetValue= delegate(System.Object valueObj) { ResX = (System.UInt16)valueObj; } },
-				new Convernfo() { dataType= Convernfo.EnumValueType.Value, nameValue= "ResY", type= typeof(ushort), delegateGetValue= delegate { return ResY; }, delegateSetValue= delegate(System.Object valueObj) { ResY = (System.UInt16)valueObj; } },
-				new Convernfo() { dataType= Convernfo.EnumValueType.Value, nameValue= "SizeX", type= typeof(ushort), delegateGetValue= delegate { return SizeX; }, delegateSetValue= delegate(System.Object valueObj) { SizeX = (System.UInt16)valueObj; } },
-				new Convernfo() { dataType= Convernfo.EnumValueType.Value, nameValue= "SizeY", type= typeof(ushort), delegateGetValue= delegate { return SizeY; }, delegateSetValue= delegate(System.Object valueObj) { SizeY = (System.UInt16)valueObj; } }
+				new ConverInfo() { dataType= ConverInfo.EnumValueType.Value, nameValue= "Manuf", type= typeof(string), delegateGetValue= delegate { return Manuf; }, delegateSetValue= delegate(System.Object valueObj) { Manuf = (System.String)valueObj; } },
+				new ConverInfo() { dataType= ConverInfo.EnumValueType.Value, nameValue= "Product", type= typeof(string), delegateGetValue= delegate { return Product; }, delegateSetValue= delegate(System.Object valueObj) { Product = (System.String)valueObj; } },
+				new ConverInfo() { dataType= ConverInfo.EnumValueType.Value, nameValue= "Model", type= typeof(string), delegateGetValue= delegate { return Model; }, delegateSetValue= delegate(System.Object valueObj) { Model = (System.String)valueObj; } },
+				new ConverInfo() { dataType= ConverInfo.EnumValueType.Value, nameValue= "ResX", type= typeof(ushort), delegateGetValue= delegate { return ResX; }, delegateSetValue= delegate(System.Object valueObj) { ResX = (System.UInt16)valueObj; } },
+				new ConverInfo() { dataType= ConverInfo.EnumValueType.Value, nameValue= "ResY", type= typeof(ushort), delegateGetValue= delegate { return ResY; }, delegateSetValue= delegate(System.Object valueObj) { ResY = (System.UInt16)valueObj; } },
+				new ConverInfo() { dataType= ConverInfo.EnumValueType.Value, nameValue= "SizeX", type= typeof(ushort), delegateGetValue= delegate { return SizeX; }, delegateSetValue= delegate(System.Object valueObj) { SizeX = (System.UInt16)valueObj; } },
+				new ConverInfo() { dataType= ConverInfo.EnumValueType.Value, nameValue= "SizeY", type= typeof(ushort), delegateGetValue= delegate { return SizeY; }, delegateSetValue= delegate(System.Object valueObj) { SizeY = (System.UInt16)valueObj; } }
 			}; 
 		}
 	}

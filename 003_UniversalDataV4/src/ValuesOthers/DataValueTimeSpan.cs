@@ -32,11 +32,11 @@ namespace UniversalDataV4.ValuesOthers
 
 		protected override void InitExt()
 		{
-			converInfos= new Convernfo[]
+			converInfos= new ConverInfo[]
 			{
-				new Convernfo()
+				new ConverInfo()
 				{
-					dataType= Convernfo.EnumValueType.Value,
+					dataType= ConverInfo.EnumValueType.Value,
 					nameValue= "V",
 					type= typeof(System.TimeSpan),
 					delegateGetValue= delegate { return value; },

@@ -48,35 +48,35 @@ namespace UniversalDataV4.ValuesOthers
 		{
 			// The nameValue keys here must match the names passed to ValueToString and
 			// ValueFromString in the Xml properties and ToString, or those lookups find no entry.
-			converInfos= new Convernfo[]
+			converInfos= new ConverInfo[]
 			{
-				new Convernfo()
+				new ConverInfo()
 				{
-					dataType= Convernfo.EnumValueType.Value,
+					dataType= ConverInfo.EnumValueType.Value,
 					nameValue= "M",
 					type= typeof(byte),
 					delegateGetValue= delegate { return major; },
 					delegateSetValue= delegate(System.Object valueObj) { major= (System.Byte)valueObj; }
 				},
-				new Convernfo()
+				new ConverInfo()
 				{
-					dataType= Convernfo.EnumValueType.Value,
+					dataType= ConverInfo.EnumValueType.Value,
 					nameValue= "N",
 					type= typeof(byte),
 					delegateGetValue= delegate { return minor; },
 					delegateSetValue= delegate(System.Object valueObj) { minor= (System.Byte)valueObj; }
 				},
-				new Convernfo()
+				new ConverInfo()
 				{
-					dataType= Convernfo.EnumValueType.Value,
+					dataType= ConverInfo.EnumValueType.Value,
 					nameValue= "B",
 					type= typeof(byte),
 					delegateGetValue= delegate { return build; },
 					delegateSetValue= delegate(System.Object valueObj) { build= (System.Byte)valueObj; }
 				},
-				new Convernfo()
+				new ConverInfo()
 				{
-					dataType= Convernfo.EnumValueType.Value,
+					dataType= ConverInfo.EnumValueType.Value,
 					nameValue= "R",
 					type= typeof(byte),
 					delegateGetValue= delegate { return revision; },

@@ -6,7 +6,7 @@ namespace UniversalDataV4.Convert
   /// One field of a value or item as the converter sees it: its name, its .NET type and the
   /// delegates that read and write it. The setter gets a boxed value of exactly that type.
   /// </summary>
-  public class Convernfo
+  public class ConverInfo
   {
     /// <summary>
     /// The role of the field: a key (name or number), a value, or a time.
