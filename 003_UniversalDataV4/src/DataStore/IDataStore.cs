@@ -117,8 +117,8 @@ namespace UniversalDataV4.DataStore
         /// </summary>
         /// <param name="directory">директория для записи</param>
         /// <param name="subDir">директория относительно главной в которую будет загружен документ</param>
-        /// <param name="eataValueExtBases">массив классов</param>
-        void ValuesToXml(string directory, string subDir, DataValueExtBase[] eataValueExtBases);
+        /// <param name="dataValueExtBases">массив классов</param>
+        void ValuesToXml(string directory, string subDir, DataValueExtBase[] dataValueExtBases);
 
         /// <summary>
         /// записывает значение класса в xml

@@ -63,7 +63,7 @@ namespace UniversalDataV4.NodeLoadSaveUpdate
             // Subscribed before the thread starts so no progress report from the worker is missed.
             dataNode.OnEventProgress += OnProgress;
 
-            System.Threading.Thread t = new System.Threading.Thread(DeviceThreadExport);
+            System.Threading.Thread t = new System.Threading.Thread(ThreadLoadSaveUpdate);
             t.IsBackground = true;
             t.Start();
 
@@ -131,7 +131,7 @@ namespace UniversalDataV4.NodeLoadSaveUpdate
         /// <summary>
         /// Thread body; the action and node are passed through fields set before the thread starts.
         /// </summary>
-        private void DeviceThreadExport()
+        private void ThreadLoadSaveUpdate()
         {
             switch(actionProcessed)
             {
