@@ -184,7 +184,7 @@ namespace UniversalDataV4.Measure
         public T DeviceAddInfoGroupItem<T>(string infoGroupName, string dataValueName) where T:DataValueExtBase,new()
         {
             InfGroups.InfoGroup infGroup = device.InfoGroups.GetOrCreate(infoGroupName);
-            return (T)infGroup.Items.GetOrCreate<T>(dataValueName);
+            return infGroup.Items.GetOrCreate<T>(dataValueName);
         }
 
         /// <summary>

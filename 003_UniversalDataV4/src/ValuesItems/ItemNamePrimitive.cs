@@ -49,9 +49,7 @@ namespace UniversalDataV4.ValuesItems
             }
 
             // Create new instance
-            ItemNameValueBase nv = (ItemNameValueBase)Activator.CreateInstance(tp);
-
-            return nv;
+            return (ItemNameValueBase)Activator.CreateInstance(tp);
         }
 
         //

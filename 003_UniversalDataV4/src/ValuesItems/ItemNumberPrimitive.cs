@@ -50,9 +50,7 @@ namespace UniversalDataV4.ValuesItems
             }
 
             // Create new instance
-            ItemNumberValueBase nv = (ItemNumberValueBase)Activator.CreateInstance(tp);
-
-            return nv;
+            return (ItemNumberValueBase)Activator.CreateInstance(tp);
         }
 
         //

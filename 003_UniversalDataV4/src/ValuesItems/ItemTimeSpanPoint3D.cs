@@ -71,8 +71,8 @@ namespace UniversalDataV4.ValuesItems
           dataType = ConverInfo.EnumValueType.Time,
           nameValue = "T",
           type = typeof(TimeSpan),
-          delegateGetValue = new ConverInfo.DelegateGetValue(() => { return time;}),
-          delegateSetValue = new ConverInfo.DelegateSetValue((valueObj) => { time = (TimeSpan)valueObj;})
+          delegateGetValue = () => { return time;},
+          delegateSetValue = (valueObj) => { time = (TimeSpan)valueObj;}
         },
 
         new ConverInfo()
@@ -80,8 +80,8 @@ namespace UniversalDataV4.ValuesItems
           dataType = ConverInfo.EnumValueType.Value,
           nameValue = "Vx",
           type = typeof(T),
-          delegateGetValue = new ConverInfo.DelegateGetValue(() => { return valueX; }),
-          delegateSetValue = new ConverInfo.DelegateSetValue((valueObj) => { valueX = (T)valueObj; })
+          delegateGetValue = () => { return valueX; },
+          delegateSetValue = (valueObj) => { valueX = (T)valueObj; }
         },
         
         new ConverInfo()
@@ -89,8 +89,8 @@ namespace UniversalDataV4.ValuesItems
           dataType = ConverInfo.EnumValueType.Value,
           nameValue = "Vy",
           type = typeof(T),
-          delegateGetValue = new ConverInfo.DelegateGetValue(() => { return valueY; }),
-          delegateSetValue = new ConverInfo.DelegateSetValue((valueObj) => { valueY = (T)valueObj; })
+          delegateGetValue = () => { return valueY; },
+          delegateSetValue = (valueObj) => { valueY = (T)valueObj; }
         },
 
         new ConverInfo()
@@ -98,8 +98,8 @@ namespace UniversalDataV4.ValuesItems
           dataType = ConverInfo.EnumValueType.Value,
           nameValue = "Vz",
           type = typeof(T),
-          delegateGetValue = new ConverInfo.DelegateGetValue(() => { return valueZ; }),
-          delegateSetValue = new ConverInfo.DelegateSetValue((valueObj) => { valueZ = (T)valueObj; })
+          delegateGetValue = () => { return valueZ; },
+          delegateSetValue = (valueObj) => { valueZ = (T)valueObj; }
         }
       };
     }

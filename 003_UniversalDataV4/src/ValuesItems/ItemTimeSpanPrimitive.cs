@@ -64,9 +64,7 @@ namespace UniversalDataV4.ValuesItems
             }
 
             // Create new instance
-            ItemTimeSpanValueBase nv = (ItemTimeSpanValueBase)Activator.CreateInstance(tp);
-
-            return nv;
+            return (ItemTimeSpanValueBase)Activator.CreateInstance(tp);
         }
 
         //
@@ -166,8 +164,8 @@ namespace UniversalDataV4.ValuesItems
           dataType = ConverInfo.EnumValueType.Time,
           nameValue = "T",
           type = typeof(TimeSpan),
-          delegateGetValue = new ConverInfo.DelegateGetValue(() => { return time;}),
-          delegateSetValue = new ConverInfo.DelegateSetValue((valueObj) => { time = (TimeSpan)valueObj;  })
+          delegateGetValue = () => { return time;},
+          delegateSetValue = (valueObj) => { time = (TimeSpan)valueObj;  }
         },
 
         new ConverInfo()
@@ -175,8 +173,8 @@ namespace UniversalDataV4.ValuesItems
           dataType = ConverInfo.EnumValueType.Value,
           nameValue = "V",
           type = typeof(T),
-          delegateGetValue = new ConverInfo.DelegateGetValue(() => { return value; }),
-          delegateSetValue = new ConverInfo.DelegateSetValue((valueObj) => { value = (T)valueObj; })
+          delegateGetValue = () => { return value; },
+          delegateSetValue = (valueObj) => { value = (T)valueObj; }
         }
       };
     }

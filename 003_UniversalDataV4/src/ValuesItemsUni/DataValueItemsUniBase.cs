@@ -91,7 +91,7 @@ namespace UniversalDataV4.ValuesItemsUni
     /// </summary>
     public override void AddValueUni(ItemUniBase item)
     {
-      values.Add((T)(object)item);
+      values.Add((T)item);
     }
 
     public override int ValueCount { get { return values.Count; } }
