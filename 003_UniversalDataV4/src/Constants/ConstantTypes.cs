@@ -32,7 +32,7 @@ namespace UniversalDataV4.Constants
       #endregion Masks and flags
 
       #region Info hierarchy (DataType == DataValueType)
-      // The levels count from Root = 4, so a Measure is 0x97 = 151, the number StorageMain looks for.
+      // The levels count from Root = 4, so a Measure is 0x97 = 151.
       Root = Inf | High | 0x4,
       InfPat = Inf | High | 0x5,
       InfVis = Inf | High | 0x6,
