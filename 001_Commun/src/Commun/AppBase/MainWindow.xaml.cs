@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
@@ -197,9 +196,8 @@ namespace Commun.AppBase
 		private void ButtonCommunLogClearOnClick(object sender, RoutedEventArgs e)
 		{
 			this.lvCommunLog.Items.Clear();
-			int num = 0;
-			DebugMain.ItemsCountRecv = num;
-			DebugMain.ItemsCountSend = num;
+			DebugMain.ItemsCountRecv = 0;
+			DebugMain.ItemsCountSend = 0;
 			this.tbPaketCount.Text = "-/-";
 		}
 		private void ButtonControlShowHideOnClick(object sender, RoutedEventArgs e)
@@ -222,27 +220,17 @@ namespace Commun.AppBase
 			appState = state;
 			this.Connect.IsEnabled = appState == EnumAppState.Started;
 			this.DisConnect.IsEnabled = appState == EnumAppState.Connected;
-			Button send = this.Send;
-			Button sendExt = this.SendExt;
-			bool flag;
-			this.cbSend.IsEnabled = flag = this.HistClears.IsEnabled = appState == EnumAppState.Connected || appState == EnumAppState.Library;
-			bool flag1 = flag;
-			sendExt.IsEnabled = flag1;
-			bool flag2 = flag1;
-			send.IsEnabled = flag2;
-			Border border = this.brPaketCount;
-			Border border1 = this.brPaketSpeed;
-			this.tbPaketCount.IsEnabled = flag = this.tbPaketSpeed.IsEnabled = appState == EnumAppState.Connected || appState == EnumAppState.Library;
-			border1.IsEnabled = flag1 = flag;
-			border.IsEnabled = flag1;
-			ListView listView = this.lvCommunLog;
-			Button clear = this.Clear;
-			Button control = this.Control;
-			bool flag3 = appState == EnumAppState.Connected || appState == EnumAppState.Library;
-			flag = flag3;
-			control.IsEnabled = flag3;
-			clear.IsEnabled = flag1 = flag;
-			listView.IsEnabled = flag1;
+			bool enabled;
+			this.cbSend.IsEnabled = enabled = this.HistClears.IsEnabled = appState == EnumAppState.Connected || appState == EnumAppState.Library;
+			this.SendExt.IsEnabled = enabled;
+			this.Send.IsEnabled = enabled;
+			this.tbPaketCount.IsEnabled = enabled = this.tbPaketSpeed.IsEnabled = appState == EnumAppState.Connected || appState == EnumAppState.Library;
+			this.brPaketSpeed.IsEnabled = enabled;
+			this.brPaketCount.IsEnabled = enabled;
+			enabled = appState == EnumAppState.Connected || appState == EnumAppState.Library;
+			this.Control.IsEnabled = enabled;
+			this.Clear.IsEnabled = enabled;
+			this.lvCommunLog.IsEnabled = enabled;
 			if (appState == EnumAppState.Library)
 			{
 				this.GridMain.RowDefinitions[0].Height = new GridLength(0);
@@ -294,7 +282,7 @@ namespace Commun.AppBase
 			if (this.fileWithSendHistoryChanged && this.cbSend.Items.Count > 0)
 			{
 				var arr = new List<string>();
-				foreach (string item in (IEnumerable)this.cbSend.Items)
+				foreach (string item in this.cbSend.Items)
 				{
 					arr.Add(item);
 				}

@@ -65,7 +65,7 @@ namespace Commun.Connects.Base
 			nic = true;
             // Filling the combo box selects the stored type, which raises SelectionChanged and so
             // shows the matching tab and its parameters.
-            Enum02<ConnectsConstants.ConnectType>.ToComboBox(ConnectType, setup.connectType, (XUtils.Delegates.DalegatesUniversal.DelegateUniversalStringToString)delegate (string strKey) { return Text.GetText(strKey); });
+            Enum02<ConnectsConstants.ConnectType>.ToComboBox(ConnectType, setup.connectType, delegate (string strKey) { return Text.GetText(strKey); });
 		}
 
 		/// <summary>
@@ -112,12 +112,12 @@ namespace Commun.Connects.Base
 					// Ports are listed first so the stored name can match an item; a name not in
 					// the list still shows as typed text.
 					COMPort.Text = CommunSerialPortMain.SetupConnectParams.name;
-					Enum02<SerialBaudRate>.ToComboBox(COMPortSpeed, CommunSerialPortMain.SetupConnectParams.baudRate, (XUtils.Delegates.DalegatesUniversal.DelegateUniversalStringToString)delegate (string strKey) { return Text.GetText(strKey); });
+					Enum02<SerialBaudRate>.ToComboBox(COMPortSpeed, CommunSerialPortMain.SetupConnectParams.baudRate, delegate (string strKey) { return Text.GetText(strKey); });
 					break;
 				case ConnectsConstants.ConnectType.USBFTDI:
 					USBFTDIDesc.Text = CommunUSBFTDIMain.SetupConnectParams.description;
 					USBFTDIIdent.Text = CommunUSBFTDIMain.SetupConnectParams.ident;
-					Enum02<SerialBaudRate>.ToComboBox(USBFTDISpeed, CommunUSBFTDIMain.SetupConnectParams.baudRate, (XUtils.Delegates.DalegatesUniversal.DelegateUniversalStringToString)delegate (string strKey) { return Text.GetText(strKey); });
+					Enum02<SerialBaudRate>.ToComboBox(USBFTDISpeed, CommunUSBFTDIMain.SetupConnectParams.baudRate, delegate (string strKey) { return Text.GetText(strKey); });
 					break;
 				case ConnectsConstants.ConnectType.BlueTooth:
 					BlueToothName.Text = CommunBlueToothMain.SetupConnectParams.name;
@@ -127,8 +127,8 @@ namespace Commun.Connects.Base
 					tbVID.Text = CommunUSBDeviceMain.SetupConnectParams.vid;
 					tbPID.Text = CommunUSBDeviceMain.SetupConnectParams.pid;
 					// No text delegate, so endpoint names are shown without translation.
-					Enum02<WriteEndpointID>.ToComboBox(cbEndpSend, CommunUSBDeviceMain.SetupConnectParams.endpointSend, (XUtils.Delegates.DalegatesUniversal.DelegateUniversalStringToString)null);
-					Enum02<ReadEndpointID>.ToComboBox(cbEndpRecv, CommunUSBDeviceMain.SetupConnectParams.endpointReceive, (XUtils.Delegates.DalegatesUniversal.DelegateUniversalStringToString)null);
+					Enum02<WriteEndpointID>.ToComboBox(cbEndpSend, CommunUSBDeviceMain.SetupConnectParams.endpointSend, null);
+					Enum02<ReadEndpointID>.ToComboBox(cbEndpRecv, CommunUSBDeviceMain.SetupConnectParams.endpointReceive, null);
 					break;
 			}
 		}

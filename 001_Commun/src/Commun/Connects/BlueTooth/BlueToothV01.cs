@@ -47,11 +47,7 @@ namespace Commun.Connects.BlueTooth
         //sync
         private bool PairThisDevice(BluetoothDeviceInfo device, string pin)
         {
-            Boolean paired = false;
-
-            paired = BluetoothSecurity.PairRequest(device.DeviceAddress, pin);
-
-            return paired;
+            return BluetoothSecurity.PairRequest(device.DeviceAddress, pin);
         }
 
         public string TargetAddress

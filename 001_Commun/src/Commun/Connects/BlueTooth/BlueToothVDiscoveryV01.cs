@@ -43,9 +43,7 @@ namespace Commun.Connects.BlueTooth
 
         public static async Task<BTDevice> DiscoverDevices()
         {
-            BTDevice device = await DiscoverDevicesTask();           
-
-            return device;
+            return await DiscoverDevicesTask();
         }
 
 
@@ -57,8 +55,7 @@ namespace Commun.Connects.BlueTooth
             try
             {
                 BluetoothRadio blueRadio = BluetoothRadio.PrimaryRadio;
-                BluetoothAddress a = blueRadio.LocalAddress;           
-                return a;
+                return blueRadio.LocalAddress;
             }
             catch
             {
