@@ -9,7 +9,6 @@ using LibUsbDotNet.Main;
 using System.Windows;
 
 using System.Threading;
-using System.Text;
 using System.Globalization;
 
 using Commun.Global;

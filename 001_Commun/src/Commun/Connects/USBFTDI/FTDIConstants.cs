@@ -241,12 +241,12 @@ namespace Commun.Connects.USBFTDI
 			uint dwDataLen);
 
 		/// <summary>
-		/// The out value is the COM port number, despite its name.
+		/// The out value is the COM port number.
 		/// </summary>
 		[DllImport("FTD2XX.dll", EntryPoint = "FT_GetComPortNumber")]
 		public static extern FTStatus FTGetComPortNumber(
 			uint ftHandle,
-			out int lpdwAmountInRxQueue);
+			out int lpdwComPortNumber);
 		#endregion
 	}
 }
