@@ -28,7 +28,7 @@ namespace Commun.AppBase
 		public static MainWindow.EnumAppState appState = MainWindow.EnumAppState.Started;
 
 
-		private SetupWrapper<SetupApp> setupApp = new SetupWrapper<SetupApp>(true) { LocationType = CommunConsts.LocationType, InPath = CommunConsts.LocationDir, FilePath = Path.Combine("Commun", "AppBase"), FileName = "SetupApp", FileExtension = "xml" };
+		private SetupWrapper<SetupApp> setupApp = new SetupWrapper<SetupApp>(true) { LocationType = CommunConsts.LocationType, InPath = CommunConsts.LocationDir, FilePath = Path.Combine(CommunConsts.dirMain, CommunConsts.dirApp), FileName = CommunConsts.namefileSetupAppName, FileExtension = "xml" };
 		public ProtocolBaseMain Protocol { get; set; }
 		protected DispatcherTimer timerForSpeed = new DispatcherTimer() { Interval = TimeSpan.FromMilliseconds(1000) };
 		private string fileWithSendHistory = null;
@@ -41,7 +41,7 @@ namespace Commun.AppBase
 			this.InitializeComponent();
 			this.Protocol = new ProtocolTextTypeAMain(new ConnectsBase());
 			this.SetState(EnumAppState.Started);
-			this.Title = "Commun [V3.05.001]";
+			this.Title = CommunConsts.appNameStr + " " + CommunConsts.appVersionStr;
 		}
 
 		/// <summary>
@@ -53,7 +53,7 @@ namespace Commun.AppBase
 			this.InitializeComponent();
 			this.Owner = owner;
 			this.SetState(EnumAppState.Library);
-			this.Title = "Commun [V3.05.001]" + (!string.IsNullOrWhiteSpace(ownerName) ? " - " + ownerName : string.Empty);
+			this.Title = CommunConsts.appNameStr + " " + CommunConsts.appVersionStr + (!string.IsNullOrWhiteSpace(ownerName) ? " - " + ownerName : string.Empty);
 		}
 
 		#region Window events handlers
@@ -97,7 +97,7 @@ namespace Commun.AppBase
 		private void ButtonSettingsOnClick(object sender, RoutedEventArgs e)
 		{
 			var dlg = new DlgSimpleTabsUtils();
-			dlg.Header = "Commun [V3.05.001] - Configuration";
+			dlg.Header = CommunConsts.appNameStr + " " + CommunConsts.appVersionStr + " - Configuration";
 			dlg.OnConfigChanged += () => {
 				ConnectsConstants.SetupConnectionTypeWithWrapper.Save();
 				Connects.SerialPort.CommunSerialPortMain.SetupSave();
@@ -245,7 +245,7 @@ namespace Commun.AppBase
 		/// </summary>
 		private void SendHistoryLoad(string fileName = null)
 		{
-			string dir = Path.Combine(SpecialDirs.GetDirectory(SpecialDirs.EnumLocationType.LocalRootApp), "Commun", "AppBase", "PaketsHistory");
+			string dir = Path.Combine(SpecialDirs.GetDirectory(SpecialDirs.EnumLocationType.LocalRootApp), CommunConsts.dirMain, CommunConsts.dirApp, "PaketsHistory");
 
 			if (!Directory.Exists(dir))
 				Directory.CreateDirectory(dir);

@@ -21,8 +21,8 @@ namespace Commun.Connects.Base
                                                         {
                                                             LocationType = CommunConsts.LocationType,
                                                             InPath = CommunConsts.LocationDir,
-                                                            FilePath = Path.Combine("Commun", "AppBase"),
-                                                            FileName = "SetupConnectionType",
+                                                            FilePath = Path.Combine(CommunConsts.dirMain, CommunConsts.dirApp),
+                                                            FileName = CommunConsts.namefileSetupConTypeName,
                                                             FileExtension = "xml"
                                                         };
 

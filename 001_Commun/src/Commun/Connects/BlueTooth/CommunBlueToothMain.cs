@@ -13,8 +13,8 @@ namespace Commun.Connects.BlueTooth
         {
             LocationType = CommunConsts.LocationType,
             InPath = CommunConsts.LocationDir,
-            FilePath = Path.Combine("Commun", "AppBase"),
-            FileName = "SetupBlueTooth",
+            FilePath = Path.Combine(CommunConsts.dirMain, CommunConsts.dirApp),
+            FileName = CommunConsts.namefileSetupBTName,
             FileExtension = "xml"
         };
 

@@ -18,8 +18,8 @@ namespace Commun.Connects.SerialPort
         {
             LocationType = CommunConsts.LocationType,
             InPath = CommunConsts.LocationDir,
-            FilePath = Path.Combine("Commun", "AppBase"),
-            FileName = "SetupCOM",
+            FilePath = Path.Combine(CommunConsts.dirMain, CommunConsts.dirApp),
+            FileName = CommunConsts.namefileSetupCOMName,
             FileExtension = "xml"
         };
 

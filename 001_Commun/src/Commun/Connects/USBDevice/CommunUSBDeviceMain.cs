@@ -13,8 +13,8 @@ namespace Commun.Connects.USBDevice
         {
             LocationType = CommunConsts.LocationType,
             InPath = CommunConsts.LocationDir,
-            FilePath = Path.Combine("Commun", "AppBase"),
-            FileName = "SetupUSB",
+            FilePath = Path.Combine(CommunConsts.dirMain, CommunConsts.dirApp),
+            FileName = CommunConsts.namefileSetupUSBName,
             FileExtension = "xml"
         };
 

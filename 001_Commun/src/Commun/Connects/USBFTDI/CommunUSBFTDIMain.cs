@@ -90,7 +90,7 @@ namespace Commun.Connects.USBFTDI
 		/// <summary>
 		/// Read from file on first access to SetupConnectParams, not at startup.
 		/// </summary>
-		private static SetupWrapper<SetupParamsUSBFTDI> setupParams = new SetupWrapper<SetupParamsUSBFTDI>(true) { LocationType = CommunConsts.LocationType, InPath = CommunConsts.LocationDir, FilePath = Path.Combine("Commun", "AppBase"), FileName = "SetupFTDI", FileExtension = "xml" };
+		private static SetupWrapper<SetupParamsUSBFTDI> setupParams = new SetupWrapper<SetupParamsUSBFTDI>(true) { LocationType = CommunConsts.LocationType, InPath = CommunConsts.LocationDir, FilePath = Path.Combine(CommunConsts.dirMain, CommunConsts.dirApp), FileName = CommunConsts.namefileSetupFTDIName, FileExtension = "xml" };
 
 		public static SetupParamsUSBFTDI SetupConnectParams
 		{
