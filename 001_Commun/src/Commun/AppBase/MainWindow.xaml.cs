@@ -266,9 +266,9 @@ namespace Commun.AppBase
 			}
 			if (File.Exists(this.fileWithSendHistory))
 			{
-				string[] array = File.ReadAllLines(this.fileWithSendHistory);
+				string[] lines = File.ReadAllLines(this.fileWithSendHistory);
 				this.cbSend.Items.Clear();
-				foreach (string item in array)
+				foreach (string item in lines)
 					this.cbSend.Items.Add(item);
 				this.fileWithSendHistoryChanged = false;
 			}
